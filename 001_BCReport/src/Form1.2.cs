@@ -13,6 +13,7 @@ namespace BCReport
         /// Runs on the UI thread. Calls from the serial thread are re-posted through Invoke, and
         /// failures during form teardown are swallowed.
         /// </summary>
+        public delegate void Updatelabel7BellTrigCtrCallBack(string i);
         private void Updatelabel7BellTrigCtr(string xtext) 
         {
             if (label7.InvokeRequired)
@@ -34,6 +35,7 @@ namespace BCReport
                 label7.Text = xtext;
             }
         }
+        public delegate void Updatelabel8SerialErrorCtrCallBack(string i);
         private void Updatelabel8SerialError(string xtext)
         {
             if (label8.InvokeRequired)
@@ -56,6 +58,7 @@ namespace BCReport
             }
         }
 
+        public delegate void Updatelabel16CallBack(string i);
         private void Updatelabel16(string xtext)
         {
             if (label6.InvokeRequired)
@@ -77,6 +80,7 @@ namespace BCReport
                 label16.Text = xtext;
             }
         }
+        public delegate void UpdateTestDataFieldsCallBack(string i);
         private void UpdateTestDataFields(string xtext)
         {
             if (label9.InvokeRequired)
@@ -98,6 +102,7 @@ namespace BCReport
                 label9.Text = xtext;
             }
         }
+        public delegate void UpdateButtonEnablesCallBack(string i);
         private void UpdateButtonEnables(string xtext)
         {
             if (btnPrintReport.InvokeRequired)
@@ -132,6 +137,7 @@ namespace BCReport
             }
         }
 
+        public delegate void UpdateModelImageCallBack(string i);
         private void UpdateModelImage(string xtext)
         {
             if (btnPrintReport.InvokeRequired)
@@ -152,17 +158,17 @@ namespace BCReport
             {
                 // Checked in 6000, 7000, 8000 order, so a model string containing more than one
                 // name takes the first match; no match leaves the picture unchanged.
-                if (MyStringExtensionsToTry.Contains(xtext, sCCofkoBC6000ModelName))
+                if (MyStringExtensionsToTry.Contains(xtext, sCyviLiaBC6000ModelName))
                 {
                     pnlBC8000.BackgroundImage = this.pnlBC6000.BackgroundImage;
                 }
                 else 
-                if (MyStringExtensionsToTry.Contains(xtext, sCCofkoBC7000ModelName))
+                if (MyStringExtensionsToTry.Contains(xtext, sCyviLiaBC7000ModelName))
                 {
                     pnlBC8000.BackgroundImage = this.pnlBC7000.BackgroundImage;
                 }
                 else
-                if (MyStringExtensionsToTry.Contains(xtext, sCCofkoBC8000ModelName))
+                if (MyStringExtensionsToTry.Contains(xtext, sCyviLiaBC8000ModelName))
                 {
                     pnlBC8000.BackgroundImage = this.pnlBC8000.BackgroundImage;
                 }

@@ -11,207 +11,47 @@ namespace BCReport
 {
 	public partial class Form1 : System.Windows.Forms.Form
 	{
-		private int strdataIndx1;
-
-		private int voltageRecordsRetrieved;
-
-		private int unit_flags;
-
-		private int unit_month;
-
-		private int unit_date;
-
-		private int unit_year;
-
-		private int unit_hour;
-
-		private int unit_minute;
-
-		private int unit_testvolt;
-
-		private int unit_testamps_100mA;
-
-		private int unit_C1percent;
-
-		private int unit_checkcode;
-
-		private double unit_EPV;
-
-		private bool unit_C1_80percent;
-
-		private bool unit_C1_100percent;
-
-		private double picADvoltsPerCount;
-
-		private int dischrg_modeTime;
-
-		private double dischrg_MinHrs;
-
-		private int dischrgHrMode;
-
-		private int ddrLogRecIndex;
-
-		private const int DDRREC_FLAGS_TIMELIMITEXCEEDED = 15;
-
-		private bool userEntereddatalog_dischrg_mode_hrs;
-
-		private double userEntered_datalog_dischrg_time;
-
-		private const string tag_20200405 = "==========20200405";
-
-		private const string tag_f001 = "f001";
-
-		private const string tag_batteryModel = "batteryModel";
-
-		private const string tag_testPerson = "testPerson";
-
-		private bool fileMayHaveBeenTampered;
-
-		private System.IO.Ports.SerialPort serialPort1;
-
-		private System.Windows.Forms.TextBox textBox1;
-
-		private System.Windows.Forms.RadioButton radFromAnalyzer;
-
-		private System.Windows.Forms.Button btnPrintReport;
-
-		private System.Windows.Forms.Button btnLoadDataFrom;
-
-		private System.Windows.Forms.Label label25;
-
-		private string lastComPortUsed;
-
-		private string modelNumber;
-
-		private string[] strdataArray;
-
-		private double[] voltageDataPoints_RAW;
-
-		private string sgiantDataRecord;
-
-		private string str_unit_SN;
-
-		private string str_rectype;
-
-		private string str_unit_testmonth;
-
-		private string str_sunit_testdate_us;
-
-		private string str_unit_testyear;
-
-		private string str_unit_testhour;
-
-		private string str_unit_testmin;
-
-		private int unit_tenthsMins;
-
-		private double unit_datalog_tick;
-
-		private bool unit_C1_85percent;
-
-		private int C1_percentPassValue;
-
-		private string sunit_cookie;
-
-		private string sunit_modelAndVersion;
-
-		private string sunit_testdate_us;
-
-		private string sunit_testdate_dt;
-
-		private string sunit_testtime;
-
-		private string sbatterySN;
-
-		private string sbatteryModel;
-
-		private string stestPerson;
-
-		private CRC_Modbus crcc;
-
-		private Misc misc;
-
-		private Crc32 crc32;
-
-		private double ampsResolution;
-
-		private int dataloggerMultiplier;
-
-		private int priorVer200_dataloggerMultiplier;
-
-		private int operatorMode;
-
-		private string extendedDischargeVerString;
-
-		private int[] ddrFlagByte;
-
-		private int[] ddrTimeStamp;
-
-		private double[] ddrVolts;
-
-		private double[] ddrAmps;
-
-		private string ddr_start_time;
-
-		private string ddr_end_time;
-
-		private string ddrcsvFileName;
-
-		private string str_e001;
-
-		private string str_xorigMaxedMultiplier;
-
-		private string str_EEintrnl_DATALOG_OPERMODE;
-
-		private string str_EEintrnl_DATALOGMULTIPLIER;
-
-		private string str_EEintrnl_DATALOG_DISCHRG_MODETIME;
-
-		private string str_EEintrnl_DATALOG_minhrs;
-
-		private string sfileMayHaveBeenTampered;
-
-		private static string gDebugStr1;
+		private static string gDebugStr1 = string.Empty;
 
 		private static int gDebugInt1;
 
-		private static string usbDataVersionGeneration;
+		private static string usbDataVersionGeneration = string.Empty;
 
-		private static string usb_e001_string;
+		private static string usb_e001_string = string.Empty;
 
-		private static string usb_bcr001_string;
+		private static string usb_bcr001_string = string.Empty;
 
-		private static string rootFolderName;
+		private static string rootFolderName = @"c:\Torrinex\";
 
-		private static string loadedFileName;
+		private static string loadedFileName = string.Empty;
 
-		private static int OPERMODE_CONFIGURE;
+		private static int OPERMODE_CONFIGURE = 0;
 
-		private static int OPERMODE_CAPACITY;
+		private static int OPERMODE_CAPACITY = 1;
 
-		private static int OPERMODE_DISCHARGE;
+		private static int OPERMODE_DISCHARGE = 2;
 
-		private static int OPERMODE_CHARGE;
+		private static int OPERMODE_CHARGE = 3;
 
-		private static int OPERMODE_POWERSUPPLY;
+		private static int OPERMODE_POWERSUPPLY = 4;
 
 		private static int OPERMODE_DDR;
 
-		private static string sCyviLiaBC6000FileTypeA;
+		private static string sCyviLiaBC6000FileTypeA = "BC6000A";
 
-		private static string sCyviLiaBC6000FileTypeB;
+		private static string sCyviLiaBC6000FileTypeB = "BC6000B";
 
-		private static string sCyviLiaBC7000FileTypeB;
+		private static string sCyviLiaBC7000FileTypeB = "BC7000B";
 
-		private static string sCyviLiaBC8000FileTypeB;
+		private static string sCyviLiaBC8000FileTypeB = "BC8000B";
 
-		private static string sCyviLiaBC6000ModelName;
+		private static string sCyviLiaBC6000ModelName = "BC-6000";
 
-		private static string sCyviLiaBC7000ModelName;
+		private static string sCyviLiaBC7000ModelName = "BC-7000";
 
-		private static string sCyviLiaBC8000ModelName;
+		private static string sCyviLiaBC8000ModelName = "BC-8000";
 
-		private static string debugStr1;
+		private static string debugStr1 = string.Empty;
 
 		/// <summary>
 		/// Parses one test record and rebuilds its 16-bit check code. Fields are two-digit hex
@@ -631,6 +471,59 @@ namespace BCReport
 				loadedFileName = openFileDialog.FileName;
 				LoadAndParseFile(openFileDialog.FileName, 1);
 			}
+		}
+
+		/// <summary>
+		/// Turns the DDR replies into records. ddr_raw_time is the reply to QR0044001010: 16 EEPROM
+		/// bytes from EEextrnl_DDR_TIME_START (0x44) holding the start and, at EEextrnl_DDR_TIME_END,
+		/// the end time stamp, each BCD YYMMDDWWHHMMSS at the DDR_SEIKO_DT_* offsets. ddr_raw_data
+		/// holds ddrLogRecIndex records of ddrRecSize bytes. Both come as hex text with CR LF after
+		/// each block. Record layout, the same in the analyzer stand-in under stubs/: byte 0 the
+		/// flags (DDRREC_FLAGS_*), bytes 1-4 the time stamp in tenths of a second, bytes 5-6 the
+		/// volts and bytes 7-8 the amps in hundredths, each high byte first; the rest is unused.
+		/// Returns the number of records, or -1 when a reply is too short or not hex.
+		/// </summary>
+		private int Parse_DDR_hexascii()
+		{
+			string timeText = ddr_raw_time;
+			string dataText = ddr_raw_data;
+			string date = string.Empty;
+			string time = string.Empty;
+			misc.RemoveAll_CRLFBELL(ref timeText);
+			misc.RemoveAll_CRLFBELL(ref dataText);
+			int endAt = 2 * (EEextrnl_DDR_TIME_END - EEextrnl_DDR_TIME_START);
+			int stampLength = 2 * (DDR_SEIKO_DT_SEC + 1);
+			if (ddrRecSize < 9 || timeText.Length < endAt + stampLength || dataText.Length < 2 * ddrLogRecIndex * ddrRecSize)
+			{
+				return -1;
+			}
+			string startBcd = timeText.Substring(2 * DDR_SEIKO_DT_YEAR, stampLength);
+			string endBcd = timeText.Substring(endAt + 2 * DDR_SEIKO_DT_YEAR, stampLength);
+			if (!(startBcd + endBcd).All(char.IsDigit))
+			{
+				return -1;
+			}
+			misc.Convert_BCD_YYMMDDWWHHMMSS_to_date_time_strings(startBcd, ref date, ref time, true);
+			ddr_start_time = date + " " + time;
+			misc.Convert_BCD_YYMMDDWWHHMMSS_to_date_time_strings(endBcd, ref date, ref time, true);
+			ddr_end_time = date + " " + time;
+			try
+			{
+				for (int rec = 0; rec < ddrLogRecIndex; rec++)
+				{
+					int at = 2 * rec * ddrRecSize;
+					ddrFlagByte[rec] = misc.AsciiHextoByte(dataText, at);
+					ddrTimeStamp[rec] = misc.AsciiHextoByte(dataText, at + 2) << 24 | misc.AsciiHextoByte(dataText, at + 4) << 16 | misc.AsciiHextoByte(dataText, at + 6) << 8 | misc.AsciiHextoByte(dataText, at + 8);
+					ddrVolts[rec] = (misc.AsciiHextoByte(dataText, at + 10) << 8 | misc.AsciiHextoByte(dataText, at + 12)) / 100.0;
+					ddrAmps[rec] = (misc.AsciiHextoByte(dataText, at + 14) << 8 | misc.AsciiHextoByte(dataText, at + 16)) / 100.0;
+				}
+			}
+			catch (FormatException)
+			{
+				return -1;
+			}
+			ddrcsvFileName = _8000_DDRdataFileFolder + sbatterySN + "_DDR_20" + startBcd.Substring(0, 6) + "_" + startBcd.Substring(8, 4) + ".csv";
+			return ddrLogRecIndex;
 		}
 
 		private void Create_DDR_CSV_file()

@@ -417,14 +417,14 @@ namespace BCReport
                                     // Determine the battery model earlier than before
                                     if (MyStringExtensionsToTry.Contains(serialRxstring, discoveryReplyStrBC6000) == true)
                                     {
-                                        modelNumber = sCCofkoBC6000ModelName;
+                                        modelNumber = sCyviLiaBC6000ModelName;
                                         dataFileFolder = _6000_dataFileFolder;
                                         isUSBInterface = true;
                                     }
                                     if (MyStringExtensionsToTry.Contains(serialRxstring, discoveryReplyStrBC7000) == true)
                                     {
                                         // Default values
-                                        modelNumber = sCCofkoBC7000ModelName;
+                                        modelNumber = sCyviLiaBC7000ModelName;
                                         dataFileFolder = _7000_dataFileFolder;
                                         isUSBInterface = true;
 
@@ -473,7 +473,7 @@ namespace BCReport
                                     if (MyStringExtensionsToTry.Contains(serialRxstring, discoveryReplyStrBC8000) == true)
                                     {
                                         // Default values
-                                        modelNumber = sCCofkoBC8000ModelName;
+                                        modelNumber = sCyviLiaBC8000ModelName;
                                         dataFileFolder = _8000_dataFileFolder;
                                         isUSBInterface = false;
 
@@ -1171,13 +1171,13 @@ namespace BCReport
                             {
                                 if (str_rectype == "00")
                                 {
-                                    sgiantDataRecord = sCCofkoBC6000FileTypeB + "|" + sbatterySN + "\r\n\a" +
+                                    sgiantDataRecord = sCyviLiaBC6000FileTypeB + "|" + sbatterySN + "\r\n\a" +
                                                         sunit_data_record + "\r\n\a" +
                                                         sunit_voltDataRecCount + "\r\n\a";
                                 }
                                 else
                                 {
-                                    sgiantDataRecord = sCCofkoBC6000FileTypeA + "|" + sbatterySN + "\r\n\a" +
+                                    sgiantDataRecord = sCyviLiaBC6000FileTypeA + "|" + sbatterySN + "\r\n\a" +
                                                         sunit_data_record + "\r\n\a" +
                                                         sunit_voltDataRecCount + "\r\n\a";
                                 }
@@ -1185,14 +1185,14 @@ namespace BCReport
 
                             if (modelNumber == "BC-7000")
                             {
-                                sgiantDataRecord = sCCofkoBC7000FileTypeB + "|" + sbatterySN + "\r\n\a" +
+                                sgiantDataRecord = sCyviLiaBC7000FileTypeB + "|" + sbatterySN + "\r\n\a" +
                                                     sunit_data_record + "\r\n\a" +
                                                     sunit_voltDataRecCount + "\r\n\a";
                             }
 
                             if (modelNumber == "BC-8000")
                             {
-                                sgiantDataRecord = sCCofkoBC8000FileTypeB + "|" + sbatterySN + "\r\n\a" +
+                                sgiantDataRecord = sCyviLiaBC8000FileTypeB + "|" + sbatterySN + "\r\n\a" +
                                                    sunit_data_record + "\r\n\a" +
                                                    sunit_voltDataRecCount + "\r\n\a";
                             }

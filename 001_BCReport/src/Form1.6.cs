@@ -251,13 +251,13 @@ namespace BCReport
             /////////////making data file in memory///
 
             if (radBC6000test.Checked)
-                sgiantDataRecord = sCCofkoBC6000FileTypeA + "|" + sbatterySN + "\r\n" + "\007" + fpath + "\r\n" + "\007" + sunit_voltDataRecCount + "\r\n" + "\007" + sunit_data_record;
+                sgiantDataRecord = sCyviLiaBC6000FileTypeA + "|" + sbatterySN + "\r\n" + "\007" + fpath + "\r\n" + "\007" + sunit_voltDataRecCount + "\r\n" + "\007" + sunit_data_record;
             // These are separate ifs rather than else-ifs. If none of the three is checked, the
             // record starts empty and only the trailer lines follow.
             if (radBC7000test.Checked)
-                sgiantDataRecord = sCCofkoBC7000FileTypeB + "|" + sbatterySN + "\r\n" + "\007" + fpath + "\r\n" + "\007" + sunit_voltDataRecCount + "\r\n" + "\007" + sunit_data_record;
+                sgiantDataRecord = sCyviLiaBC7000FileTypeB + "|" + sbatterySN + "\r\n" + "\007" + fpath + "\r\n" + "\007" + sunit_voltDataRecCount + "\r\n" + "\007" + sunit_data_record;
             if (radBC8000test.Checked)
-                sgiantDataRecord = sCCofkoBC8000FileTypeB + "|" + sbatterySN + "\r\n" + "\007" + fpath + "\r\n" + "\007" + sunit_voltDataRecCount + "\r\n" + "\007" + sunit_data_record;
+                sgiantDataRecord = sCyviLiaBC8000FileTypeB + "|" + sbatterySN + "\r\n" + "\007" + fpath + "\r\n" + "\007" + sunit_voltDataRecCount + "\r\n" + "\007" + sunit_data_record;
             
 
 
@@ -322,11 +322,6 @@ namespace BCReport
             // voltage.
             if (chkBox24Vbatt.Checked) { chkBox24Vbatt.Text = "24V Batt"; textBoxCreateEPV.Text = "20.0"; }
             else { chkBox24Vbatt.Text = "12V Batt"; textBoxCreateEPV.Text = "10.0"; }
-        }
-
-        private void t(object sender, EventArgs e)
-        {
-
         }
 
         protected override void Dispose(bool disposing)

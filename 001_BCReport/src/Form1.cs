@@ -47,7 +47,7 @@ namespace BCReport
         bool serialBellTrig = false;
         int serialBellTrigCtr = 0;
         int serialErrorCtr = 0;
-        readonly int prevSerialRxStringLength = 0;
+        int prevSerialRxStringLength = 0;
         bool startSetSeikoCal = false;
         int startSetSeikoCalResult;
         bool startGetSeikoCal;
@@ -89,7 +89,7 @@ namespace BCReport
         bool unit_C1_100percent = false;
         int C1_percentPassValue = 850;
         int unit_tenthsMins = -1;
-        readonly double unit_datalog_tick = 15.0;
+        double unit_datalog_tick = 15.0;
 
         double picADvoltsPerCount;
         double totalWattHours;
@@ -238,6 +238,23 @@ namespace BCReport
         bool fileMayHaveBeenTampered = false;
         int debug_int1 = 0;
 
+        // The data folders are named below the data root, c:\ unless the config's
+        // altRootFolderForData names another; the constructor puts the root in front of them.
+        string altRootFolderForData = @"c:\";
+        string dataFileFolder = string.Empty;
+        string _6000_dataFileFolder = @"Torrinex\BC-6000\";
+        string _7000_dataFileFolder = @"Torrinex\BC-7000\";
+        string _8000_dataFileFolder = @"Torrinex\BC-8000\";
+        string _8000_DDRdataFileFolder = @"Torrinex\BC-8000 DDR\";
+        string configFileFolder = rootFolderName + "BCReport.cfg";
+        string USBdriverAlreadyInstalledFileName = rootFolderName + "USBdriverInstalled.txt";
+        bool USBdriverAlreadyInstalled = false;
+        bool printPreviewDialog1Busy = false;
+        string firmwareVersion_string = string.Empty;
+        bool connectedToUnit = false;
+        bool closeFormForUSButility = false;
+        bool bool_XXParseDataRecord_AlreadyDone = false;
+
         #region DllImports and helper functions 
         [DllImport("Kernel32.dll", CharSet = CharSet.Unicode, SetLastError = true)]
         private static extern bool Wow64DisableWow64FsRedirection(out IntPtr OldValue);
@@ -379,11 +396,6 @@ namespace BCReport
             misc.Convert_BCD_YYMMDDWWHHMMSS_to_date_time_strings(str1, ref str2, ref s2, false);
             misc.Convert_BCD_YYMMDDWWHHMMSS_to_date_time_strings(str1, ref str2, ref s2, true);
 
-            if (!Directory.Exists(rootFolderName))
-            {
-                Directory.CreateDirectory(rootFolderName);
-            }
-
             // The marker file holds the window title of the build that installed the driver. A
             // title that differs from the current Text is treated as a new build, so the install
             // runs again and the config file is rewritten.
@@ -406,6 +418,12 @@ namespace BCReport
                 if (form2.userAgreesWithTermsOfLicense == false)
                 {
                     return;
+                }
+
+                // Made only once the terms are agreed, so declining leaves nothing behind.
+                if (!Directory.Exists(rootFolderName))
+                {
+                    Directory.CreateDirectory(rootFolderName);
                 }
 
                 string argumentStr = @"c:\Torrinex\cp2102_univ\silabser.inf";
@@ -435,6 +453,8 @@ namespace BCReport
 
                 FileInfo fi = new(USBdriverAlreadyInstalledFileName);
                 StreamWriter sw = fi.CreateText();
+                // CRLF as on Windows, also under Mono, since the check above strips "\r\n".
+                sw.NewLine = "\r\n";
                 sw.WriteLine(Text);
                 sw.Close();
                 doCloseAfterUSBdriverInstall = true;
@@ -635,7 +655,11 @@ namespace BCReport
             {
                 serialPort1.Close();
             }
-            WriteConfigFile();
+            // A declined licence closes the window before any file was made, and writes none.
+            if (form2.userAgreesWithTermsOfLicense)
+            {
+                WriteConfigFile();
+            }
         }
 
         /// <summary>
@@ -658,7 +682,7 @@ namespace BCReport
         /// </summary>
         private bool USB_Gen003_or_greater()
         {
-            if (MyStringExtensionsToTry.Contains(modelNumber, sCDorvorixBC6000ModelName))
+            if (MyStringExtensionsToTry.Contains(modelNumber, sCyviLiaBC6000ModelName))
             {
                 return false;
             }
@@ -694,6 +718,8 @@ namespace BCReport
         private void WriteConfigFile()
         {
             StreamWriter configStreamWrt = new StreamWriter(configFileFolder);
+            // CRLF as on Windows, also under Mono, since the constructor splits records on "\r\n".
+            configStreamWrt.NewLine = "\r\n";
             configStreamWrt.WriteLine("comport," + serialPort1.PortName);
             configStreamWrt.WriteLine("lastHeightWidth," + Height.ToString() + "," + Width.ToString());
             configStreamWrt.Close();
