@@ -23,9 +23,10 @@ static class Ui
 
     /// <summary>
     /// Runs act and closes every form that opens meanwhile (a MessageBox, a dialog, a second
-    /// Application.Run), returning the text each one showed, so no test waits on a user.
+    /// Application.Run), returning the text each one showed, so no test waits on a user. A form
+    /// holding a button of the given name is answered by clicking it.
     /// </summary>
-    public static List<string> CloseModals(Action act, DialogResult answer = DialogResult.OK)
+    public static List<string> CloseModals(Action act, string button = null)
     {
         var before = Application.OpenForms.Cast<Form>().ToList();
         var seen = new List<string>();
@@ -36,8 +37,15 @@ static class Ui
             {
                 FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
                 seen.Add(text != null ? (string)text.GetValue(f) : f.Text);
-                f.DialogResult = answer;
-                f.Close();
+                Control[] found = button == null ? new Control[0] : f.Controls.Find(button, true);
+                if (found.Length == 1)
+                {
+                    ((Button)found[0]).PerformClick();
+                }
+                else
+                {
+                    f.Close();
+                }
             }
         };
         timer.Start();
