@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 
 /// <summary>
@@ -32,11 +33,63 @@ sealed class BCReportRun : IDisposable
         }
     }
 
-    /// <summary>Creates and shows Form1 as Program does, answering what it shows with the named button.</summary>
+    /// <summary>Creates and shows Form1 as Program does, answering the licence with the named button.</summary>
     public BCReport.Form1 Start(string button = null)
     {
-        Shown = Ui.CloseModals(() => { Form = new BCReport.Form1(); Form.Show(); Application.DoEvents(); }, button);
+        Shown = Ui.CloseModals(() => { Form = new BCReport.Form1(); Form.Show(); Application.DoEvents(); }, button == null ? null : Ui.Press(button));
         return Form;
+    }
+
+    /// <summary>Types into the battery S/N box key by key, then clicks the box, as a user enters a keyword.</summary>
+    public void TypeKeyword(string keyword, bool click = true)
+    {
+        TextBox box = Ui.Find<TextBox>(Form, "textBoxBatterySN");
+        MethodInfo keyPress = typeof(Control).GetMethod("OnKeyPress", BindingFlags.Instance | BindingFlags.NonPublic);
+        MethodInfo mouseUp = typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic);
+        foreach (char c in keyword)
+        {
+            keyPress.Invoke(box, new object[] { new KeyPressEventArgs(c) });
+            box.AppendText(c.ToString());
+        }
+        if (click) mouseUp.Invoke(box, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
+    }
+
+    /// <summary>Unlocks the debug tabs and shows the named one.</summary>
+    public void ShowTab(string page)
+    {
+        if (!Ui.Find<TabControl>(Form, "tabControlGKdebug").Visible)
+        {
+            TypeKeyword("invalid report daisybud");
+        }
+        Ui.Find<TabControl>(Form, "tabControlGKdebug").SelectedTab = Ui.Find<TabPage>(Form, page);
+    }
+
+    /// <summary>Fills the test tab and creates a test file; returns its path.</summary>
+    public string CreateTestFile(string model, string batterySN, string volts = "12.5", string c1 = "90", bool volts24 = false)
+    {
+        ShowTab("tabPage4");
+        Ui.Find<RadioButton>(Form, "radBC" + model + "test").Checked = true;
+        Ui.Find<TextBox>(Form, "textBoxCreateBattModel").Text = "G-243";
+        Ui.Find<TextBox>(Form, "textBoxCreateBattSN").Text = batterySN;
+        Ui.Find<TextBox>(Form, "textBoxCreateTestPerson").Text = "Ann";
+        Ui.Find<TextBox>(Form, "textCreateVolts").Text = volts;
+        Ui.Find<TextBox>(Form, "textCreateAmps").Text = "25";
+        Ui.Find<TextBox>(Form, "textCreateC1percent").Text = c1;
+        Ui.Find<CheckBox>(Form, "chkBox24Vbatt").Checked = volts24;
+        Ui.Click(Form, "btnCreateTesttdf");
+        return Path.Combine(Folder, @"c:\BC-test\" + batterySN + "_20221125_TEST.tdf");
+    }
+
+    /// <summary>"From disc", Load, and the file chosen in the open-file dialog; returns what was shown.</summary>
+    public List<string> LoadFromDisc(string path)
+    {
+        Ui.Find<RadioButton>(Form, "radFromDisc").Checked = true;
+        return Ui.CloseModals(() => Ui.Click(Form, "btnLoadDataFrom"), Ui.ChooseFile(path));
+    }
+
+    public T Field<T>(string name)
+    {
+        return Ui.Private<T>(Form, name);
     }
 
     public string Read(string name)

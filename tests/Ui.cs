@@ -24,9 +24,9 @@ static class Ui
     /// <summary>
     /// Runs act and closes every form that opens meanwhile (a MessageBox, a dialog, a second
     /// Application.Run), returning the text each one showed, so no test waits on a user. A form
-    /// holding a button of the given name is answered by clicking it.
+    /// that answer handles (it returns true) is left to it.
     /// </summary>
-    public static List<string> CloseModals(Action act, string button = null)
+    public static List<string> CloseModals(Action act, Func<Form, bool> answer = null)
     {
         var before = Application.OpenForms.Cast<Form>().ToList();
         var seen = new List<string>();
@@ -35,14 +35,9 @@ static class Ui
         {
             foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => !before.Contains(f)).ToList())
             {
-                FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
-                seen.Add(text != null ? (string)text.GetValue(f) : f.Text);
-                Control[] found = button == null ? new Control[0] : f.Controls.Find(button, true);
-                if (found.Length == 1)
-                {
-                    ((Button)found[0]).PerformClick();
-                }
-                else
+                before.Add(f);
+                seen.Add(Private<string>(f, "msgbox_text") ?? f.Text);
+                if (answer == null || !answer(f))
                 {
                     f.Close();
                 }
@@ -52,6 +47,41 @@ static class Ui
         try { act(); }
         finally { timer.Stop(); timer.Dispose(); }
         return seen;
+    }
+
+    /// <summary>Answers a form by clicking its button of that name.</summary>
+    public static Func<Form, bool> Press(string button)
+    {
+        return f =>
+        {
+            Control[] found = f.Controls.Find(button, true);
+            if (found.Length == 1) ((Button)found[0]).PerformClick();
+            return found.Length == 1;
+        };
+    }
+
+    /// <summary>Answers Mono's open-file dialog by typing a path and pressing Open.</summary>
+    public static Func<Form, bool> ChooseFile(string path)
+    {
+        return f =>
+        {
+            object dialog = Private<object>(f, "owner");
+            if (!(dialog is FileDialog)) return false;
+            Private<ComboBox>(dialog, "fileNameComboBox").Text = path;
+            Private<Button>(dialog, "openSaveButton").PerformClick();
+            return true;
+        };
+    }
+
+    /// <summary>A private field of obj or of its base classes, or default when there is none.</summary>
+    public static T Private<T>(object obj, string name)
+    {
+        for (Type t = obj.GetType(); t != null; t = t.BaseType)
+        {
+            FieldInfo field = t.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+            if (field != null) return (T)field.GetValue(obj);
+        }
+        return default(T);
     }
 
     /// <summary>Keeps the UI thread's messages flowing until done() or the time runs out.</summary>

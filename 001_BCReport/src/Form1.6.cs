@@ -208,7 +208,7 @@ namespace BCReport
             while (jj < iTotal_count)
             {
                 tmp = "";
-                // Each row holds 16 comma-separated readings and ends with "\r\n\007". The last
+                // Each row holds 16 comma-separated readings and ends with "\r\n\a" (BEL). The last
                 // row is padded with -1 up to 16 fields. If iTotal_count is 0, no rows are
                 // written.
                 for (int k = 0; k < 16; k++)
@@ -239,7 +239,7 @@ namespace BCReport
 
                         tmp = tmp + "-1";
                 }
-                tmp = tmp + "\r\n" + "\007";
+                tmp = tmp + "\r\n" + "\a";
                 tmp2 = tmp2 + tmp;
             }//while (jj < iTotal_count)
 
@@ -251,20 +251,20 @@ namespace BCReport
             /////////////making data file in memory///
 
             if (radBC6000test.Checked)
-                sgiantDataRecord = sCyviLiaBC6000FileTypeA + "|" + sbatterySN + "\r\n" + "\007" + fpath + "\r\n" + "\007" + sunit_voltDataRecCount + "\r\n" + "\007" + sunit_data_record;
+                sgiantDataRecord = sCyviLiaBC6000FileTypeB + "|" + sbatterySN + "\r\n" + "\a" + fpath + "\r\n" + "\a" + sunit_voltDataRecCount + "\r\n" + "\a" + sunit_data_record;
             // These are separate ifs rather than else-ifs. If none of the three is checked, the
             // record starts empty and only the trailer lines follow.
             if (radBC7000test.Checked)
-                sgiantDataRecord = sCyviLiaBC7000FileTypeB + "|" + sbatterySN + "\r\n" + "\007" + fpath + "\r\n" + "\007" + sunit_voltDataRecCount + "\r\n" + "\007" + sunit_data_record;
+                sgiantDataRecord = sCyviLiaBC7000FileTypeB + "|" + sbatterySN + "\r\n" + "\a" + fpath + "\r\n" + "\a" + sunit_voltDataRecCount + "\r\n" + "\a" + sunit_data_record;
             if (radBC8000test.Checked)
-                sgiantDataRecord = sCyviLiaBC8000FileTypeB + "|" + sbatterySN + "\r\n" + "\007" + fpath + "\r\n" + "\007" + sunit_voltDataRecCount + "\r\n" + "\007" + sunit_data_record;
+                sgiantDataRecord = sCyviLiaBC8000FileTypeB + "|" + sbatterySN + "\r\n" + "\a" + fpath + "\r\n" + "\a" + sunit_voltDataRecCount + "\r\n" + "\a" + sunit_data_record;
             
 
 
 
 
             sgextendedDischargeParams = "0,2,0,UsbGen003,0x0000,0x0000";
-            sgiantDataRecord += "e001," + sgextendedDischargeParams + "\r\n" + "\007";
+            sgiantDataRecord += "e001," + sgextendedDischargeParams + "\r\n" + "\a";
 
             //////////////  append version info  -------------------------------              //version info
 
@@ -272,7 +272,7 @@ namespace BCReport
             sunit_modelAndVersion = "BC-8000 V4.02-0516";
 
 
-            sgiantDataRecord += "bcr001," + sunit_modelAndVersion + "\r\n" + "\007";
+            sgiantDataRecord += "bcr001," + sunit_modelAndVersion + "\r\n" + "\a";
 
 
 
@@ -287,10 +287,10 @@ namespace BCReport
 
             //-------------
 
-            sgiantDataRecord += "==========20200405\r\n" + "\007";
+            sgiantDataRecord += "==========20200405\r\n" + "\a";
 
             sgiantDataRecord += "f001,batteryModel," + sbatteryModel;
-            sgiantDataRecord += ",testPerson," + stestPerson + "\r\n" + "\007";
+            sgiantDataRecord += ",testPerson," + stestPerson + "\r\n" + "\a";
 
 
 

@@ -376,6 +376,20 @@ namespace BCReport
             // The unit protocol is plain ASCII text, so the port encoding is set before any read
             // or write happens.
             serialPort1.Encoding = System.Text.Encoding.ASCII;
+            // Mono's print preview has a ToolBar whose print button (the first) only writes "do
+            // print here"; it gets the print that the Windows preview's button does. The Windows
+            // preview has no ToolBar, so nothing changes there.
+            foreach (ToolBar previewBar in printPreviewDialog1.Controls.OfType<ToolBar>())
+            {
+                previewBar.ButtonClick += (sender, e) =>
+                {
+                    if (previewBar.Buttons.IndexOf(e.Button) == 0)
+                    {
+                        printDocument1.PrintController = new System.Drawing.Printing.StandardPrintController();
+                        printDocument1.Print();
+                    }
+                };
+            }
             DebugMSG("Initialize\r\n");
             bool useForm1AsSpecified = false;
             bool openPortWasLocked = false;
