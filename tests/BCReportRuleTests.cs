@@ -1,3 +1,6 @@
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using Xunit;
 
 public class BCReportRuleTests
@@ -62,5 +65,71 @@ public class BCReportRuleTests
         Assert.Equal("0.5h|1h|1.5h|2h|2.5h|3h", misc.CreateExtendedDischargeTimePercentTicks(2, "UsbGen003"));
         Assert.Equal(12.5 * 10 * 30, misc.CalcWattSeconds(2, 12.5, 10));
         Assert.Equal(10 * 30.0, misc.CalcAmpSeconds(2, 10));
+    }
+
+    static object Call(BCReportRun run, string method, params object[] args)
+    {
+        return typeof(BCReport.Form1).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(run.Form, args);
+    }
+
+    [Theory]
+    [InlineData("legacy", 0, true, "")]
+    [InlineData("legacy", 1, false, "")]
+    [InlineData("pipe", 1, true, "CHKERR")]
+    public void Record_check_code_refuses_a_bad_legacy_record(string layout, int damage, bool accepted, string mark)
+    {
+        using (var run = new BCReportRun())
+        {
+            run.Start();
+            int[] fields = { 0x00, 0x11, 0x12, 0x22, 0x10, 0x09, 12, 0x00, 0xFA, 0x03, 0x84 };
+            int low = 0xFF, high = 0xFF;
+            var crc = new BCReport.CRC_Modbus();
+            foreach (int i in new[] { 0, 1, 2, 3, 4, 5, 6, 8, 7, 10, 9 })
+            {
+                crc.crc16byte(ref low, ref high, fields[i]);
+            }
+            string hex = string.Join(",", fields.Select(b => b.ToString("X2")));
+            string check = high.ToString("X2") + "," + (low ^ damage).ToString("X2");
+            string record = layout == "legacy" ? "SN1," + hex + "," + check : "SN1|00," + check + "," + hex + ",00,00,04,1A";
+            object[] args = { "BC-7000", record, "", 1 };
+            Assert.Equal(accepted, (bool)typeof(BCReport.Form1).GetMethod("XXParseDataRecord", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(run.Form, args));
+            Assert.EndsWith(mark, Ui.Private<string>(run.Form, "debugStr1").TrimEnd());
+        }
+    }
+
+    [Theory]
+    [InlineData("0.999805", "40", 0)]
+    [InlineData("1.000192", "3F", 0)]
+    [InlineData("0.9998", "00", 1)]
+    [InlineData("1.0002", "00", 1)]
+    public void Measured_period_becomes_the_calibration_code_within_its_range(string period, string code, int messages)
+    {
+        using (var run = new BCReportRun())
+        {
+            run.Start();
+            run.TypeKeyword("invalid report 6071");
+            Ui.Find<TextBox>(run.Form, "txtBoxMeasuredPeriod").Text = period;
+            var shown = Ui.CloseModals(() => Ui.Click(run.Form, "btnSetClockCalibration"));
+            Assert.Equal(code, Ui.Find<Label>(run.Form, "label17").Text);
+            Assert.Equal(messages, shown.Count(m => m == "Input must be between 0.999805 to 1.000192 seconds.  Check your measurement setup"));
+        }
+    }
+
+    [Theory]
+    [InlineData("26121300203508002612130023\r\n", "000000000000000000")]
+    [InlineData("26121300203508002612130023050800\r\n", "0000000000000000ZZ")]
+    [InlineData("26121300203508002612130023050800\r\n", "00000000000000")]
+    [InlineData("2612130020350800261213002305ZZ00\r\n", "000000000000000000")]
+    public void Ddr_reply_that_cannot_be_parsed_gives_a_negative_result(string time, string data)
+    {
+        using (var run = new BCReportRun())
+        {
+            run.Start();
+            typeof(BCReport.Form1).GetField("ddr_raw_time", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(run.Form, time);
+            typeof(BCReport.Form1).GetField("ddr_raw_data", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(run.Form, data + "\r\n");
+            typeof(BCReport.Form1).GetField("ddrRecSize", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(run.Form, 9);
+            typeof(BCReport.Form1).GetField("ddrLogRecIndex", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(run.Form, 1);
+            Assert.True((int)Call(run, "Parse_DDR_hexascii") < 0);
+        }
     }
 }

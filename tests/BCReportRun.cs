@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -16,8 +17,13 @@ sealed class BCReportRun : IDisposable
     public readonly string Folder = Path.Combine(Path.GetTempPath(), "bcreport-" + Guid.NewGuid().ToString("N"));
     public BCReport.Form1 Form;
     public List<string> Shown;
+    Process analyzer;
 
-    public BCReportRun(bool agreed = true, string config = null)
+    /// <summary>
+    /// With a unit ("BC-8000", or "BC-8000 noddr" and the like), the analyzer stand-in is
+    /// started on COM7 in the run folder, as stubs/analyzer does, and the config points there.
+    /// </summary>
+    public BCReportRun(bool agreed = true, string config = null, string unit = null)
     {
         // Where Mono starts the PowerShell stand-in (see stubs/host).
         Directory.CreateDirectory(Path.Combine(Folder, "C:", "windows", "system32"));
@@ -27,10 +33,38 @@ sealed class BCReportRun : IDisposable
             Directory.CreateDirectory(@"c:\Torrinex\");
             File.WriteAllText(Marker, Title + "\r\n");
         }
+        if (unit != null)
+        {
+            config = "comport,COM7\r\n";
+            string stub = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Analyzer.exe");
+            analyzer = Process.Start(new ProcessStartInfo("socat", "pty,raw,echo=0,link=COM7 \"EXEC:mono " + stub + " " + unit + "\"") { UseShellExecute = false });
+            Ui.Pump(() => File.Exists("COM7"), 5000);
+        }
         if (config != null)
         {
             File.WriteAllText(Config, config);
         }
+    }
+
+    /// <summary>Connect, as the user presses it, until discovery has answered.</summary>
+    public List<string> Connect()
+    {
+        var shown = Ui.CloseModals(() =>
+        {
+            Ui.Click(Form, "btnConnect");
+            Ui.Pump(() => Field<int>("startDiscoverResult") != 0 && Ui.Find<Button>(Form, "button1Discover").Enabled);
+        });
+        return shown;
+    }
+
+    /// <summary>Keeps the UI going until the status line (label1) shows the text; returns what was shown meanwhile.</summary>
+    public List<string> WaitForStatus(string status, Action act)
+    {
+        return Ui.CloseModals(() =>
+        {
+            act();
+            Ui.Pump(() => Ui.Find<Label>(Form, "label1").Text == status, 30000);
+        });
     }
 
     /// <summary>Creates and shows Form1 as Program does, answering the licence with the named button.</summary>
@@ -102,6 +136,11 @@ sealed class BCReportRun : IDisposable
         if (Form != null && !Form.IsDisposed)
         {
             Ui.CloseModals(() => Form.Close());
+        }
+        if (analyzer != null)
+        {
+            if (!analyzer.HasExited) analyzer.Kill();
+            analyzer.WaitForExit();
         }
         Environment.CurrentDirectory = Path.GetTempPath();
         Directory.Delete(Folder, true);

@@ -219,6 +219,18 @@ namespace BCReport
             }
         }
 
+        /// <summary>
+        /// Mono never raises DataReceived, so under Mono the waits below hand what has arrived to
+        /// the same handler themselves.
+        /// </summary>
+        private void ReadSerialOnMono()
+        {
+            if (Type.GetType("Mono.Runtime") != null && serialPort1.IsOpen && serialPort1.BytesToRead > 0)
+            {
+                serialPort1_DataReceived(serialPort1, null);
+            }
+        }
+
         private void serialPort1_ErrorReceived(object sender, SerialErrorReceivedEventArgs e)
         {
             serialErrorCtr++;
@@ -239,6 +251,7 @@ namespace BCReport
             while (i++ < xX)
             {
                 Thread.Sleep(10);
+                ReadSerialOnMono();
                 if (serialBellTrig) break;
             }
         }
@@ -254,6 +267,7 @@ namespace BCReport
             while (i++ < xX)
             {
                 Thread.Sleep(10);
+                ReadSerialOnMono();
                 if (prevSerialRxStringLength != serialRxstring.Length)
                 {
                     prevSerialRxStringLength = serialRxstring.Length;
