@@ -51,9 +51,10 @@ public class BCReportAnalyzerTests
             Assert.Contains("\"Number Data Points Recorded:\",216", File.ReadAllText(tdf.Replace(".tdf", ".csv")));
             Assert.Equal(900, run.Field<int>("unit_C1percent"));
 
-            // The file written from the analyzer loads from disc as well, with its check code intact.
-            Ui.Find<RadioButton>(form, "radFromDisc").Enabled = true;
-            Ui.Find<Button>(form, "btnLoadDataFrom").Enabled = true;
+            // The file written from the analyzer loads from disc as well, in the next session, with
+            // its check code intact.
+            Ui.CloseModals(() => form.Close());
+            run.Start();
             Assert.Equal(new[] { "Open test data file" }, run.LoadFromDisc(tdf));
             Assert.Equal(new[] { "B500", "G-243" }, new[] { run.Field<string>("sbatterySN"), run.Field<string>("sbatteryModel") });
         }

@@ -7,7 +7,8 @@
  * test with its voltage log, the DDR log in its EEPROM) and computes every answer from it.
  *
  *   mono Analyzer.exe BC-6000|BC-7000|BC-8000 [busy] [noddr]
- *   busy: the unit reports a test in progress; noddr: the unit holds no DDR log.
+ *   busy: the unit reports a test in progress; noddr: a BC-8000 without a DDR log (the others
+ *   never have one).
  *
  * DDR record layout, the same as in Form1.Parse_DDR_hexascii: byte 0 the flags (the stage),
  * bytes 1-4 the time stamp in tenths of a second, bytes 5-6 the volts and bytes 7-8 the amps
@@ -239,7 +240,7 @@ namespace Analyzer
     {
         static void Main(string[] args)
         {
-            var unit = new Unit(args[0], args.Contains("busy"), !args.Contains("noddr"));
+            var unit = new Unit(args[0], args.Contains("busy"), args[0] == "BC-8000" && !args.Contains("noddr"));
             Stream input = Console.OpenStandardInput();
             Stream output = Console.OpenStandardOutput();
             var command = new StringBuilder();
