@@ -91,8 +91,7 @@ public class BCReportRuleTests
             string hex = string.Join(",", fields.Select(b => b.ToString("X2")));
             string check = high.ToString("X2") + "," + (low ^ damage).ToString("X2");
             string record = layout == "legacy" ? "SN1," + hex + "," + check : "SN1|00," + check + "," + hex + ",00,00,04,1A";
-            object[] args = { "BC-7000", record, "", 1 };
-            Assert.Equal(accepted, (bool)typeof(BCReport.Form1).GetMethod("XXParseDataRecord", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(run.Form, args));
+            Assert.Equal(accepted, (bool)Call(run, "XXParseDataRecord", "BC-7000", record, "", 1));
             Assert.EndsWith(mark, Ui.Private<string>(run.Form, "debugStr1").TrimEnd());
         }
     }
@@ -125,10 +124,12 @@ public class BCReportRuleTests
         using (var run = new BCReportRun())
         {
             run.Start();
-            typeof(BCReport.Form1).GetField("ddr_raw_time", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(run.Form, time);
-            typeof(BCReport.Form1).GetField("ddr_raw_data", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(run.Form, data + "\r\n");
-            typeof(BCReport.Form1).GetField("ddrRecSize", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(run.Form, 9);
-            typeof(BCReport.Form1).GetField("ddrLogRecIndex", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(run.Form, 1);
+            // As the DDR job leaves them: one record of 9 bytes and the two replies.
+            var fields = new (string, object)[] { ("ddr_raw_time", time), ("ddr_raw_data", data + "\r\n"), ("ddrRecSize", 9), ("ddrLogRecIndex", 1) };
+            foreach (var (name, value) in fields)
+            {
+                typeof(BCReport.Form1).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(run.Form, value);
+            }
             Assert.True((int)Call(run, "Parse_DDR_hexascii") < 0);
         }
     }
