@@ -70,7 +70,7 @@ sealed class BCReportRun : IDisposable
     /// <summary>Creates and shows Form1 as Program does, answering the licence with the named button.</summary>
     public BCReport.Form1 Start(string button = null)
     {
-        Shown = Ui.CloseModals(() => { Form = new BCReport.Form1(); Form.Show(); Application.DoEvents(); }, button == null ? null : Ui.Press(button));
+        Shown = Ui.CloseModals(() => { Form = new BCReport.Form1(); Form.Show(); Application.DoEvents(); }, button == null ? null : Ui.Press(button), typeof(BCReport.Form1));
         return Form;
     }
 

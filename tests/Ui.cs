@@ -24,16 +24,16 @@ static class Ui
     /// <summary>
     /// Runs act and closes every form that opens meanwhile (a MessageBox, a dialog, a second
     /// Application.Run), returning the text each one showed, so no test waits on a user. A form
-    /// that answer handles (it returns true) is left to it.
+    /// that answer handles (it returns true) is left to it, and a window of type keep is left open.
     /// </summary>
-    public static List<string> CloseModals(Action act, Func<Form, bool> answer = null)
+    public static List<string> CloseModals(Action act, Func<Form, bool> answer = null, Type keep = null)
     {
         var before = Application.OpenForms.Cast<Form>().ToList();
         var seen = new List<string>();
         var timer = new System.Windows.Forms.Timer { Interval = 200 };
         timer.Tick += (s, e) =>
         {
-            foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => !before.Contains(f)).ToList())
+            foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => !before.Contains(f) && f.GetType() != keep).ToList())
             {
                 before.Add(f);
                 seen.Add(Private<string>(f, "msgbox_text") ?? f.Text);
