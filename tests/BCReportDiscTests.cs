@@ -46,6 +46,19 @@ public class BCReportDiscTests
     }
 
     [Fact]
+    public void A_file_follows_its_own_model_rule_whatever_was_loaded_before()
+    {
+        using (var run = new BCReportRun())
+        {
+            run.Start();
+            run.LoadFromDisc(run.CreateTestFile("6000", "B76"));
+            Assert.Equal(run.Field<int>("OPERMODE_DISCHARGE"), run.Field<int>("operatorMode"));
+            run.LoadFromDisc(run.CreateTestFile("7000", "B77"));
+            Assert.Equal(run.Field<int>("OPERMODE_CAPACITY"), run.Field<int>("operatorMode"));
+        }
+    }
+
+    [Fact]
     public void A_changed_file_loads_with_the_tamper_warning()
     {
         using (var run = new BCReportRun())
@@ -56,6 +69,9 @@ public class BCReportDiscTests
             Assert.Equal(new[] { OpenTitle, Tampered }, run.LoadFromDisc(file));
             Assert.Equal("Bob", run.Field<string>("stestPerson"));
             Assert.True(Ui.Find<Button>(run.Form, "btnPrintReport").Enabled);
+            Assert.True(run.Field<bool>("fileMayHaveBeenTampered"));
+            Assert.Equal(new[] { OpenTitle }, run.LoadFromDisc(run.CreateTestFile("7000", "B78")));
+            Assert.False(run.Field<bool>("fileMayHaveBeenTampered"));
         }
     }
 
@@ -132,11 +148,7 @@ public class BCReportDiscTests
         using (var run = new BCReportRun())
         {
             run.Start();
-            string file = run.CreateTestFile("8000", "B80");
-            string text = File.ReadAllText(file);
-            text = text.Substring(text.IndexOf(',') + 1).Replace(",FF,85\r\n", "," + tail + "\r\n");
-            new BCReport.Crc32().ChecksumOnString(ref text);
-            File.WriteAllText(file, text);
+            string file = Rewrite(run.CreateTestFile("8000", "B80"), ",FF,85\r\n", "," + tail + "\r\n");
             Assert.Equal(new[] { OpenTitle }, run.LoadFromDisc(file));
             Assert.Equal(passValue, run.Field<int>("C1_percentPassValue"));
             foreach (string name in new[] { "unit_C1_80percent", "unit_C1_85percent", "unit_C1_100percent" })
@@ -146,15 +158,27 @@ public class BCReportDiscTests
         }
     }
 
+    /// <summary>Changes a test file's text and gives it a matching checkcode again.</summary>
+    static string Rewrite(string file, string from, string to)
+    {
+        string text = File.ReadAllText(file);
+        text = text.Substring(text.IndexOf(',') + 1).Replace(from, to);
+        new BCReport.Crc32().ChecksumOnString(ref text);
+        File.WriteAllText(file, text);
+        return file;
+    }
+
+    // The test files log operator mode 2. A BC-6000 numbers the modes from 0, so its capacity
+    // mode is 1.
     [Theory]
-    [InlineData("6000")]
-    [InlineData("8000")]
-    public void Csv_data_points_are_scaled_per_model(string model)
+    [InlineData("6000", "1")]
+    [InlineData("8000", "2")]
+    public void Csv_data_points_are_scaled_per_model(string model, string capacityMode)
     {
         using (var run = new BCReportRun())
         {
             run.Start();
-            string file = run.CreateTestFile(model, "B81", volts: "12.5");
+            string file = Rewrite(run.CreateTestFile(model, "B81", volts: "12.5"), "e001,0,2,", "e001,0," + capacityMode + ",");
             run.ShowTab("tabPage1");
             Ui.CloseModals(() => Ui.Click(run.Form, "btnLoadFile"), Ui.ChooseFile(file));
             string[] csv = File.ReadAllLines(file.Replace(".tdf", ".csv"));

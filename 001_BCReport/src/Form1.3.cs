@@ -387,7 +387,6 @@ namespace BCReport
 			string xfull = string.Empty;
 			int dataPointCount = 0;
 			string fileType = string.Empty;
-			LoadAndParse_tdfFile_CreateCSVfile(xfilename);
 			StreamReader streamReader = new StreamReader(xfilename);
 			xfull = streamReader.ReadToEnd();
 			streamReader.Close();
@@ -441,6 +440,8 @@ namespace BCReport
 				misc.ExtractNextArg(ref xfull, ref field, "|");
 				dataPointCount = Convert.ToInt32(field);
 			}
+			// Runs once modelNumber holds this file's model, which its generation check reads.
+			LoadAndParse_tdfFile_CreateCSVfile(xfilename);
 			sgiantDataRecord = string.Empty;
 			int recordIndex = 0;
 			// Collects every remaining non-empty field as a line of readings. The loop stops at
@@ -685,6 +686,7 @@ namespace BCReport
 			crc32.ChecksumOnString(ref work);
 			// ChecksumOnString leaves the text unchanged only when the stored checksum matches.
 			// Any difference raises the tamper warning, but the load continues.
+			fileMayHaveBeenTampered = false;
 			if (xfull != work)
 			{
 				fileMayHaveBeenTampered = true;
