@@ -168,24 +168,29 @@ public class BCReportDiscTests
         return file;
     }
 
-    // The test files log operator mode 2. A BC-6000 numbers the modes from 0, so its capacity
-    // mode is 1.
+    // The test files log operator mode 2 (discharge for a BC-6000, which numbers the modes from
+    // 0, so its capacity mode is 1) and multiplier 0, here 1 for 15 s discharge rows. A file
+    // named in upper case keeps its data beside the CSV.
     [Theory]
-    [InlineData("6000", "1")]
-    [InlineData("8000", "2")]
-    public void Csv_data_points_are_scaled_per_model(string model, string capacityMode)
+    [InlineData("6000", "1", ".tdf", "", ",,")]
+    [InlineData("8000", "2", ".TDF", "", ",,")]
+    [InlineData("6000", "2", ".tdf", "0:", ",")]
+    public void Csv_data_points_are_scaled_per_model(string model, string capacityMode, string extension, string hours, string gap)
     {
         using (var run = new BCReportRun())
         {
             run.Start();
-            string file = Rewrite(run.CreateTestFile(model, "B81", volts: "12.5"), "e001,0,2,", "e001,0," + capacityMode + ",");
+            string file = Rewrite(run.CreateTestFile(model, "B81", volts: "12.5"), "e001,0,2,0,", "e001,0," + capacityMode + ",1,");
+            File.Move(file, file = Path.ChangeExtension(file, extension));
+            string data = File.ReadAllText(file);
             run.ShowTab("tabPage1");
             Ui.CloseModals(() => Ui.Click(run.Form, "btnLoadFile"), Ui.ChooseFile(file));
-            string[] csv = File.ReadAllLines(file.Replace(".tdf", ".csv"));
+            string[] csv = File.ReadAllLines(Path.ChangeExtension(file, ".csv"));
             Assert.Contains("\"EPV:\", 10.00", csv);
-            Assert.Contains("\"Data:\",,,\"00:00\",,12.50", csv);
-            Assert.Contains("\"Data:\",,,\"53:45\",,12.50", csv);
-            Assert.Contains("\"Data:\",,,\"54:00\",,0.00", csv);
+            Assert.Contains("\"Data:\",,,\"" + hours + "00:00\"" + gap + "12.50", csv);
+            Assert.Contains("\"Data:\",,,\"" + hours + "53:45\"" + gap + "12.50", csv);
+            Assert.Contains("\"Data:\",,,\"" + hours + "54:00\"" + gap + "0.00", csv);
+            Assert.Equal(data, File.ReadAllText(file));
         }
     }
 }

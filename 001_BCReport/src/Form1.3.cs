@@ -932,7 +932,8 @@ namespace BCReport
 					work = hours.ToString("0") + ":" + work;
 					if (pointIndex < voltageRecordsRetrieved)
 					{
-						value = voltageDataPoints_RAW[pointIndex] / 100.0;
+						// BC6000 readings are in 0.05 V counts here too.
+						value = voltageDataPoints_RAW[pointIndex] / (modelNumber == sCyviLiaBC6000ModelName ? 20.0 : 100.0);
 					}
 					else
 					{
@@ -961,9 +962,8 @@ namespace BCReport
 			}
 			if (radFromAnalyzer.Checked)
 			{
-				// Writes the CSV next to the source file. A name without ".tdf" would overwrite
-				// the source file.
-				work = xfilename.Replace(".tdf", ".csv");
+				// Writes the CSV next to the source file, under the same name with ".csv".
+				work = Path.ChangeExtension(xfilename, ".csv");
 				StreamWriter streamWriter = new StreamWriter(work);
 				streamWriter.Write(csv);
 				streamWriter.Close();
