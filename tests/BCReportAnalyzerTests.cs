@@ -25,6 +25,18 @@ public class BCReportAnalyzerTests
     }
 
     [Fact]
+    public void Connect_probes_the_COM_port_listed_after_another_entry()
+    {
+        using (var run = new BCReportRun(unit: "BC-7000"))
+        {
+            var form = run.Start();
+            Ui.Find<ListBox>(form, "listBox1").Items.Insert(0, "/dev/ttyS0");
+            Assert.Empty(run.Connect());
+            Assert.True(run.Field<bool>("connectedToUnit"));
+        }
+    }
+
+    [Fact]
     public void Connect_reports_a_unit_busy_testing()
     {
         using (var run = new BCReportRun(unit: "BC-8000 busy"))

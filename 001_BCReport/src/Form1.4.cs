@@ -205,9 +205,8 @@ namespace BCReport
                             // comPortChangeInc must stay below listBox1.Items.Count, and the
                             // comPortsFound countdown is what keeps it there.
                             comPortNameName = listBox1.Items[comPortChangeInc].ToString();
-                            // changeToComPort is a one-shot skip flag. If it is still set from the
-                            // previous entry being non-COM, this entry is skipped as well without
-                            // being examined.
+                            // changeToComPort is a one-shot skip flag that stays clear, so the
+                            // entry after a non-COM one is examined too.
                             if (changeToComPort == true)
                             {
                                 changeToComPort = false;
@@ -217,13 +216,13 @@ namespace BCReport
                             }
 
                             // Only entries whose text contains "COM" are opened. Anything else
-                            // sets the skip flag and moves on.
+                            // moves on to the next entry.
                             if (MyStringExtensionsToTry.Contains(comPortNameName, "COM"))
                             {
                                 stateMachine000 = 221;
                                 break;
                             }
-                            changeToComPort = true;
+                            changeToComPort = false;
                             selectedComport = "";
                             stateMachine000 = 231;  // fall through
                             break;

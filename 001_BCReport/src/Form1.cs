@@ -601,8 +601,7 @@ namespace BCReport
             {
                 string[] ports = SerialPort.GetPortNames();
                 bool skipfirst = false;
-                // Any name without "COM" is dropped, and so is the entry right after it; an entry
-                // with "COM" that follows a dropped one is skipped too.
+                // Any name without "COM" is dropped; the entry right after it is still taken.
                 foreach (string port in ports)
                 {
                     if (skipfirst)
@@ -617,7 +616,7 @@ namespace BCReport
                         }
                         else
                         {
-                            skipfirst = true;
+                            skipfirst = false;
                         }
                     }
                 }
