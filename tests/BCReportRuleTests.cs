@@ -101,6 +101,7 @@ public class BCReportRuleTests
     [InlineData("1.000192", "3F", 0)]
     [InlineData("0.9998", "00", 1)]
     [InlineData("1.0002", "00", 1)]
+    [InlineData("", "00", 1)]
     public void Measured_period_becomes_the_calibration_code_within_its_range(string period, string code, int messages)
     {
         using (var run = new BCReportRun())

@@ -358,9 +358,9 @@ namespace BCReport
         private void btnSetSeikoCal_Click(object sender, EventArgs e)
         {
             double xtmp2;
-            // Throws FormatException on non-numeric input. The invariant culture makes "." the
-            // only decimal separator whatever the PC locale.
-            double xtmp = System.Convert.ToDouble(textBoxSeikoPeriod.Text, System.Globalization.CultureInfo.InvariantCulture);
+            // Empty or non-numeric input reads as 0, so it is refused as out of range below. The
+            // invariant culture makes "." the only decimal separator whatever the PC locale.
+            double.TryParse(textBoxSeikoPeriod.Text, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out double xtmp);
             int itmp = 0;
             // The accepted range is 1 ± about 0.000195 s; out-of-range input still falls through
             // to sending calibration "00".
