@@ -49,7 +49,7 @@ public class BCReportStartTests
             Assert.True(Directory.Exists(@"alt\Torrinex\BC-6000\"));
             Assert.True(Directory.Exists(@"alt\Torrinex\BC-8000\"));
             Ui.Click(form, "btnExit");
-            Assert.Matches("^comport,[^\r\n]+\r\nlastHeightWidth," + height + "," + width + "\r\n$", run.Read(BCReportRun.Config));
+            Assert.Matches("^comport,[^\r\n]+\r\nlastHeightWidth," + height + "," + width + "\r\nmodel,BC-7000\r\naltRootFolderForData,alt\\\\\r\n$", run.Read(BCReportRun.Config));
         }
     }
 }

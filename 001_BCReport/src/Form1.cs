@@ -725,8 +725,8 @@ namespace BCReport
             return greater;
         }
         /// <summary>
-        /// Only the port and window size are saved. The model, ver_exe and alternate-root entries
-        /// read at startup are dropped on every close.
+        /// Saves the port and window size, and keeps the model and alternate-root entries read at
+        /// startup. The ver_exe entry is dropped on every close.
         /// </summary>
         private void WriteConfigFile()
         {
@@ -735,6 +735,8 @@ namespace BCReport
             configStreamWrt.NewLine = "\r\n";
             configStreamWrt.WriteLine("comport," + serialPort1.PortName);
             configStreamWrt.WriteLine("lastHeightWidth," + Height.ToString() + "," + Width.ToString());
+            configStreamWrt.WriteLine("model," + lastModelUsed);
+            configStreamWrt.WriteLine("altRootFolderForData," + altRootFolderForData);
             configStreamWrt.Close();
         }
 
