@@ -73,6 +73,21 @@ public class BCReportAnalyzerTests
     }
 
     [Fact]
+    public void Load_with_a_garbled_log_count_fails_and_the_unit_still_answers()
+    {
+        using (var run = new BCReportRun(unit: "BC-7000 noisy"))
+        {
+            var form = run.Start();
+            run.Connect();
+            Ui.Find<TextBox>(form, "textBoxBatterySN").Text = "B500";
+            Assert.Empty(run.WaitForStatus("Error in response 3192", () => Ui.Click(form, "btnLoadDataFrom")));
+            Assert.False(Ui.Find<Button>(form, "btnPrintReport").Enabled);
+            Assert.Empty(run.WaitForStatus("Found it", () => Ui.Click(form, "btnConnect")));
+            Assert.Equal("Found it", Ui.Find<Label>(form, "label1").Text);
+        }
+    }
+
+    [Fact]
     public void Load_from_analyzer_needs_a_connection_and_a_battery_sn()
     {
         using (var run = new BCReportRun(unit: "BC-8000"))

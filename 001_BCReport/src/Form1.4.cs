@@ -1047,9 +1047,14 @@ namespace BCReport
                             {
                                 misc.RemoveAll_CRLFBELL(ref serialRxstring);
                                 sgetNumberDataLogRecs = serialRxstring;
-                                // int.Parse throws FormatException on a non-numeric reply, and
-                                // nothing here catches it, so the worker thread would fail.
-                                nstartGetNumberDataLogRecs = int.Parse(sgetNumberDataLogRecs);
+                                // A reply that is not a number fails the job, as no reply does.
+                                if (!int.TryParse(sgetNumberDataLogRecs, out nstartGetNumberDataLogRecs))
+                                {
+                                    Updatelabel1("Error in response 3192");
+                                    startGetNumberDataLogRecsResult = -1;
+                                    stateMachine000 = 10900;
+                                    break;
+                                }
                                 // More than 360 log records are refused, which keeps the block
                                 // reads and strdataArray within bounds.
                                 if (nstartGetNumberDataLogRecs > 360)

@@ -6,9 +6,9 @@
  * EEPROM reads. It holds the unit's state (serial number, clock, clock calibration, the last
  * test with its voltage log, the DDR log in its EEPROM) and computes every answer from it.
  *
- *   mono Analyzer.exe BC-6000|BC-7000|BC-8000 [busy] [noddr]
+ *   mono Analyzer.exe BC-6000|BC-7000|BC-8000 [busy] [noddr] [noisy]
  *   busy: the unit reports a test in progress; noddr: a BC-8000 without a DDR log (the others
- *   never have one).
+ *   never have one); noisy: its reply to the log count request arrives garbled.
  *
  * DDR record layout, the same as in Form1.Parse_DDR_hexascii: byte 0 the flags (the stage),
  * bytes 1-4 the time stamp in tenths of a second, bytes 5-6 the volts and bytes 7-8 the amps
@@ -40,6 +40,7 @@ namespace Analyzer
         readonly Misc misc = new Misc();
         readonly string model;
         readonly bool busy;
+        readonly bool noisy;
         readonly double voltsPerCount;
         readonly int[] log = new int[216];
         readonly byte[] eeprom = new byte[0x10000];
@@ -51,10 +52,11 @@ namespace Analyzer
         int calibration;
         int logBlock;
 
-        public Unit(string model, bool busy, bool ddr)
+        public Unit(string model, bool busy, bool ddr, bool noisy)
         {
             this.model = model;
             this.busy = busy;
+            this.noisy = noisy;
             voltsPerCount = model == "BC-6000" ? 0.05 : 0.01;
             // The last test: a 12 V battery discharged at 25 A from 12.7 V down to the end-point
             // voltage, one log point every 15 s, ending now.
@@ -186,7 +188,8 @@ namespace Analyzer
             if (command == "d")
             {
                 logBlock = 0;
-                return log.Length + "\r\n\a";
+                // On a noisy line a "1" of the count arrives as an "l".
+                return (noisy ? log.Length.ToString().Replace('1', 'l') : log.Length.ToString()) + "\r\n\a";
             }
             if (command == "D")
             {
@@ -240,7 +243,7 @@ namespace Analyzer
     {
         static void Main(string[] args)
         {
-            var unit = new Unit(args[0], args.Contains("busy"), args[0] == "BC-8000" && !args.Contains("noddr"));
+            var unit = new Unit(args[0], args.Contains("busy"), args[0] == "BC-8000" && !args.Contains("noddr"), args.Contains("noisy"));
             Stream input = Console.OpenStandardInput();
             Stream output = Console.OpenStandardOutput();
             var command = new StringBuilder();
