@@ -111,7 +111,13 @@ public class BCReportAnalyzerTests
             run.Connect();
             Ui.Find<CheckBox>(form, "cbDDRreport").Checked = true;
             Ui.Find<TextBox>(form, "textBoxBatterySN").Text = "B600";
-            var shown = run.WaitForStatus("Done", () => Ui.Click(form, "btnLoadDataFrom"));
+            // The job succeeds once its CSV file is written.
+            var shown = Ui.CloseModals(() =>
+            {
+                Ui.Click(form, "btnLoadDataFrom");
+                Ui.Pump(() => run.Field<int>("startGetDDRdataResult") != 0);
+            });
+            Assert.Equal(1, run.Field<int>("startGetDDRdataResult"));
             string csv = run.Field<string>("ddrcsvFileName");
             Assert.Equal(new[] { "DDR CSV file ready " + csv }, shown);
             string[] lines = File.ReadAllLines(Path.Combine(run.Folder, csv));

@@ -1348,7 +1348,6 @@ namespace BCReport
                                 sgextDDRParams = serialRxstring;
                                 misc.RemoveAll_CRLFBELL(ref sgextDDRParams);
                                 UpdatelistBox2(sgextDDRParams);
-                                startGetDDRdataResult = 1;
                                 stateMachine000 = 12200;
 
                                 // Parse the elements from sgextDDRParams string
@@ -1365,9 +1364,10 @@ namespace BCReport
                                 ddrBaseEEPROMeeAddr = int.Parse(str1);
 
                                 // Version 255 means the unit has no DDR data. The job ends with
-                                // result 1, already set above, but no data.
+                                // result 1 but no data; otherwise the parse of the data sets it.
                                 if (ddrVerCode == 255)      // Not supported - no DDR param data from analyzer
                                 {
+                                    startGetDDRdataResult = 1;
                                     Updatelabel1("No Data");
                                     stateMachine000 = 12990;
                                     break;

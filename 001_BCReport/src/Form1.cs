@@ -838,8 +838,8 @@ namespace BCReport
         public delegate void UpdateDDRresultsCallBack(string i);
         /// <summary>
         /// Callbacks called from worker threads re-enter themselves on the UI thread through
-        /// Invoke. Exceptions are swallowed so a form closing mid-call does not take down the
-        /// worker.
+        /// Invoke. A form closing mid-call is ignored so it does not take down the worker; any
+        /// other failure of the DDR work fails the DDR job and is shown.
         /// </summary>
         private void UpdateDDRresults(string xtext)
         {
@@ -853,9 +853,14 @@ namespace BCReport
                         Invoke(callB, new object[] { xtext });
                     }
                 }
-                catch (Exception)
+                catch (InvalidOperationException)
                 {
                     // ignored
+                }
+                catch (Exception ex)
+                {
+                    startGetDDRdataResult = -1;
+                    _ = MessageBox.Show(ex.Message);
                 }
             }
             else
@@ -879,14 +884,17 @@ namespace BCReport
 
                     Updatelabel1("Parsing DDR data");
                     // A negative result from Parse_DDR_hexascii means the DDR data could not be
-                    // parsed; the CSV file is written only when parsing succeeds.
+                    // parsed; the CSV file is written only when parsing succeeds. Either ends the
+                    // DDR job with its result.
                     if (Parse_DDR_hexascii() < 0)
                     {
+                        startGetDDRdataResult = -1;
                         _ = MessageBox.Show("Read data ERROR. Reset the BC8000 by turning it OFF then ON.");
                     }
                     else
                     {
                         Create_DDR_CSV_file();
+                        startGetDDRdataResult = 1;
                         Updatelabel1("Done");
                         _ = MessageBox.Show("DDR CSV file ready " + ddrcsvFileName);
                     }
