@@ -441,12 +441,13 @@ namespace BCReport
                 }
 
                 string argumentStr = @"c:\Torrinex\cp2102_univ\silabser.inf";
-                // pnputil is started through an elevated PowerShell ("runas" verb) to add the
-                // driver package; the trailing "pause" keeps the console open so the user can read
-                // the result.
+                // pnputil is started through an elevated PowerShell ("runas" verb, which only a
+                // shell execute honours) to add the driver package; the trailing "pause" keeps the
+                // console open so the user can read the result.
                 ProcessStartInfo startInfo = new()
                 {
                     FileName = @"C:\Windows\System32\WindowsPowerShell\v1.0\powershell.exe",
+                    UseShellExecute = true,
                     Verb = "runas",
                     Arguments = string.Format(@"C:\windows\system32\pnputil -i -a ""{0}""" + "\r\npause", argumentStr),
                     WorkingDirectory = @"C:\windows\system32",
