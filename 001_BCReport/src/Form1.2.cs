@@ -170,7 +170,7 @@ namespace BCReport
                 else
                 if (MyStringExtensionsToTry.Contains(xtext, sCyviLiaBC8000ModelName))
                 {
-                    pnlBC8000.BackgroundImage = this.pnlBC8000.BackgroundImage;
+                    pnlBC8000.BackgroundImage = Properties.Resources.BC8000;
                 }
             }
         }
