@@ -111,6 +111,7 @@ namespace BCReport
                         if ((extraOptions1 & 0x01) != 0)
                         {
                             //  use extended command (extraOptions1 bit 0)
+                            startGetExtendedDischargerParamsResult = 0;
                             startGetExtendedDischargerParams = true;
                             chainState = 126;
                         }
@@ -172,16 +173,15 @@ namespace BCReport
                         }
                         break;
 
-                    // In this clock-only path, the open-port branch goes to 2010. That state waits
-                    // on startDiscoverResult, not startSetDateTimeResult, so it moves on only if
-                    // an earlier discovery left a non-zero result.
+                    // In this clock-only path, the open-port branch sets the clock at once and
+                    // waits for it in 2020; otherwise discovery runs first in 2010.
                     case 2000:
                         if (serialPort1.IsOpen == true)
                         {
                             startSetDateTimeResult = 0;
                             startSetDateTime = true;
 
-                            chainState = 2010;
+                            chainState = 2020;
                         }
                         else
                         {
