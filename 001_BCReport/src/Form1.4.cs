@@ -47,12 +47,14 @@ namespace BCReport
             for(;;)
             {
                 // Cancel is checked once per pass before the switch, so it takes effect between
-                // states and not in the middle of a wait. It closes the port, so any job still in
-                // progress fails on its next serial access.
+                // states and not in the middle of a wait. It closes the port, and every job's
+                // result reads as failed, so a caller waiting on the cancelled job goes on.
                 if (cancel_flag == true)
                 {
                     cancel_flag = false;
                     stateMachine000 = 0;
+                    startDiscoverResult = startGetRecordsResult = startSetDateTimeResult = startGetDateTimeResult = startSetSerialNumberResult = -1;
+                    startSetSeikoCalResult = startGetSeikoCalResult = startGetNumberDataLogRecsResult = startGetExtendedDischargerParamsResult = startGetDDRdataResult = -1;
                     if (serialPort1.IsOpen == true)
                     {
                         serialPort1.Close();
