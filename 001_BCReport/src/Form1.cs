@@ -861,7 +861,7 @@ namespace BCReport
                 catch (Exception ex)
                 {
                     startGetDDRdataResult = -1;
-                    _ = MessageBox.Show(ex.Message);
+                    _ = MessageBox.Show(ex.GetBaseException().Message);
                 }
             }
             else
