@@ -3,7 +3,7 @@ using System.Drawing;
 namespace BCReport.Properties
 {
     /// <summary>
-    /// The model pictures shown on the main screen, embedded from src/Resources.
+    /// The model pictures shown on the main screen, embedded from Resources/.
     /// </summary>
     internal static class Resources
     {
