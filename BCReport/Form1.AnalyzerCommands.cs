@@ -30,7 +30,7 @@ namespace BCReport
             string str3 = String.Empty;
             string str4 = String.Empty;
             int comPortChangeInc = 0;  // tracks position in the comport listBox1
-            string comPortNameName = String.Empty;
+            string comPortName = String.Empty;
             int comPortsFound = 0;
             int tryoutLoops = 0;
             int comPortTimeoutLoops = 3;  // Try N times to find the port before giving up
@@ -63,7 +63,7 @@ namespace BCReport
                     Updatelabel1("Cancelled");
                     Updatebutton1DiscoverEnable();
                 }
-                UpdateDebugScreen(comPortChangeInc.ToString() + "," + stateMachine000.ToString() + "," + comPortNameName.ToString());
+                UpdateDebugScreen(comPortChangeInc.ToString() + "," + stateMachine000.ToString() + "," + comPortName.ToString());
                 switch (stateMachine000)
                 {
                     // The checks run in a fixed order and only the first raised flag is handled
@@ -157,7 +157,7 @@ namespace BCReport
 
                     case 100:
                         {
-                            comPortNameName = "";
+                            comPortName = "";
                             startDiscoverLIN2412U = false;
                             comPortChangeInc = 0;
 
@@ -206,7 +206,7 @@ namespace BCReport
                             // Reads the current entry even when that entry is then skipped.
                             // comPortChangeInc must stay below listBox1.Items.Count, and the
                             // comPortsFound countdown is what keeps it there.
-                            comPortNameName = listBox1.Items[comPortChangeInc].ToString();
+                            comPortName = listBox1.Items[comPortChangeInc].ToString();
                             // changeToComPort is a one-shot skip flag that stays clear, so the
                             // entry after a non-COM one is examined too.
                             if (changeToComPort == true)
@@ -219,7 +219,7 @@ namespace BCReport
 
                             // Only entries whose text contains "COM" are opened. Anything else
                             // moves on to the next entry.
-                            if (MyStringExtensionsToTry.Contains(comPortNameName, "COM"))
+                            if (MyStringExtensionsToTry.Contains(comPortName, "COM"))
                             {
                                 stateMachine000 = 221;
                                 break;
@@ -239,7 +239,7 @@ namespace BCReport
                             {
                                 serialPort1.Close();
                             }
-                            serialPort1.PortName = comPortNameName;
+                            serialPort1.PortName = comPortName;
                             serialPort1.BaudRate = 38400;
                             serialPort1.Parity = System.IO.Ports.Parity.None;
                             serialPort1.RtsEnable = true;
@@ -522,7 +522,7 @@ namespace BCReport
                                     }
 
                                     UpdateProgress1(100);
-                                    UpdateDebugScreen(comPortChangeInc.ToString() + "," + stateMachine000.ToString() + "," + comPortNameName.ToString());
+                                    UpdateDebugScreen(comPortChangeInc.ToString() + "," + stateMachine000.ToString() + "," + comPortName.ToString());
 
                                     Thread.Sleep(10);
 
@@ -635,7 +635,7 @@ namespace BCReport
                             int temp = 3648; // (NOVOLT) any voltage  -1 < voltage < 12.0; -1 = no load
                             // On a parse failure the job ends at once with -1 and skips 2900. The
                             // end result is the same, because 2900 only moves to 90000.
-                            if (XXParseDataRecord(modelNumber, istr, ref str, temp) == false)
+                            if (ParseDataRecord(modelNumber, istr, ref str, temp) == false)
                             {
                                 Updatelabel1("Data error 2736");
                                 stateMachine000 = 90000;

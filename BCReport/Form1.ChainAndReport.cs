@@ -331,11 +331,11 @@ namespace BCReport
         {
             string user = System.Environment.UserName;
             Font printFont = new Font("Arial", 24, GraphicsUnit.Point);
-            Font verdanaFont = new Font("Lucida Console", 12, GraphicsUnit.Point);
-            Font verdanaFontBold = new Font("Lucida Console", 12, FontStyle.Bold, GraphicsUnit.Point);
+            Font consoleFont = new Font("Lucida Console", 12, GraphicsUnit.Point);
+            Font consoleFontBold = new Font("Lucida Console", 12, FontStyle.Bold, GraphicsUnit.Point);
 
-            Font verdanaFont4 = new Font("Lucida Console", 8, GraphicsUnit.Point);
-            Font verdanaFont3 = new Font("Lucida Console", 10, GraphicsUnit.Point);
+            Font consoleFont8 = new Font("Lucida Console", 8, GraphicsUnit.Point);
+            Font consoleFont10 = new Font("Lucida Console", 10, GraphicsUnit.Point);
             Font titleFont = new Font("Arial", 24, GraphicsUnit.Point);
             Font smallerFontForPassFailAtBottom = new Font("Arial", 6, GraphicsUnit.Point);
 
@@ -403,14 +403,14 @@ namespace BCReport
             DateTime dtdatereport = DateTime.Now;
             string dtDateReportStr = dtdatereport.ToShortDateString();
             System.Drawing.Point reportDatePt = new System.Drawing.Point(rect2.Left + e.MarginBounds.Width - 250, rect2.Top + 8);
-            e.Graphics.DrawString("Report Date: " + dtDateReportStr, verdanaFont, System.Drawing.Brushes.Black, reportDatePt);
+            e.Graphics.DrawString("Report Date: " + dtDateReportStr, consoleFont, System.Drawing.Brushes.Black, reportDatePt);
 
 
             //-------------------------------------------------------------
             if (fileMayHaveBeenTampered == true)
             {   //  display a warning that the file was tampered
                 System.Drawing.Point reportTamperedPt = new System.Drawing.Point(rect2.Left + 10, rect2.Top + 80);
-                e.Graphics.DrawString(sfileMayHaveBeenTampered, verdanaFont3, System.Drawing.Brushes.Black, reportTamperedPt);
+                e.Graphics.DrawString(sfileMayHaveBeenTampered, consoleFont10, System.Drawing.Brushes.Black, reportTamperedPt);
             }
 
 
@@ -452,20 +452,20 @@ namespace BCReport
 
             //Printing Line 1
             System.Drawing.Point linePt = new System.Drawing.Point(rect3.Left + 10, rect3.Top + 10);
-            e.Graphics.DrawString("Battery " + str1 + " Test", verdanaFont, System.Drawing.Brushes.Black, linePt);
+            e.Graphics.DrawString("Battery " + str1 + " Test", consoleFont, System.Drawing.Brushes.Black, linePt);
             //Printing Line 2
-            System.Drawing.Point linePt2 = new System.Drawing.Point(rect3.Left + 10, rect3.Top + 10 + (verdanaFontBold.Height * 2));
-            e.Graphics.DrawString("Battery Model: " + sbatteryModel, verdanaFont, System.Drawing.Brushes.Black, linePt2);
+            System.Drawing.Point linePt2 = new System.Drawing.Point(rect3.Left + 10, rect3.Top + 10 + (consoleFontBold.Height * 2));
+            e.Graphics.DrawString("Battery Model: " + sbatteryModel, consoleFont, System.Drawing.Brushes.Black, linePt2);
             //Printing Line 3
-            System.Drawing.Point linePt3 = new System.Drawing.Point(rect3.Left + 10, rect3.Top + 10 + (verdanaFontBold.Height * 4));
-            e.Graphics.DrawString("Battery S/N:   " + sbatterySN, verdanaFont, System.Drawing.Brushes.Black, linePt3);
+            System.Drawing.Point linePt3 = new System.Drawing.Point(rect3.Left + 10, rect3.Top + 10 + (consoleFontBold.Height * 4));
+            e.Graphics.DrawString("Battery S/N:   " + sbatterySN, consoleFont, System.Drawing.Brushes.Black, linePt3);
 
             //Printing Line 4
-            System.Drawing.Point linePt4 = new System.Drawing.Point(rect3.Left + 10, rect3.Top + 10 + (verdanaFontBold.Height * 6));
+            System.Drawing.Point linePt4 = new System.Drawing.Point(rect3.Left + 10, rect3.Top + 10 + (consoleFontBold.Height * 6));
             if (stestPerson.Length > 0)
-                e.Graphics.DrawString("Test person: " + stestPerson, verdanaFont, System.Drawing.Brushes.Black, linePt4);
+                e.Graphics.DrawString("Test person: " + stestPerson, consoleFont, System.Drawing.Brushes.Black, linePt4);
             else
-                e.Graphics.DrawString("Test person:__________________________________", verdanaFont, System.Drawing.Brushes.Black, linePt4);
+                e.Graphics.DrawString("Test person:__________________________________", consoleFont, System.Drawing.Brushes.Black, linePt4);
 
 
             //Test date / test time
@@ -474,10 +474,10 @@ namespace BCReport
                 int spc;
                 spc = e.MarginBounds.Width - 230;
                 System.Drawing.Point testDatePt = new System.Drawing.Point(rect3.Left + spc, rect3.Top + 10);
-                e.Graphics.DrawString("Test Date: " + sunit_testdate_dt, verdanaFont, System.Drawing.Brushes.Black, testDatePt);
+                e.Graphics.DrawString("Test Date: " + sunit_testdate_dt, consoleFont, System.Drawing.Brushes.Black, testDatePt);
 
-                System.Drawing.Point testTimePt = new System.Drawing.Point(rect3.Left + spc, rect3.Top + 10 + verdanaFont.Height);
-                e.Graphics.DrawString("Test Time: " + sunit_testtime, verdanaFont, System.Drawing.Brushes.Black, testTimePt);
+                System.Drawing.Point testTimePt = new System.Drawing.Point(rect3.Left + spc, rect3.Top + 10 + consoleFont.Height);
+                e.Graphics.DrawString("Test Time: " + sunit_testtime, consoleFont, System.Drawing.Brushes.Black, testTimePt);
             }
 
             //-------------------------------------
@@ -533,20 +533,20 @@ namespace BCReport
             System.Drawing.Point testVoltsPt = new System.Drawing.Point(rect8.Left + 10, rect8.Top + 10);
             if (unit_testvolt == 24)
             {
-                e.Graphics.DrawString("Test Volts: 24V", verdanaFont3, System.Drawing.Brushes.Black, testVoltsPt);
+                e.Graphics.DrawString("Test Volts: 24V", consoleFont10, System.Drawing.Brushes.Black, testVoltsPt);
             }
             if (unit_testvolt == 12)
             {
-                e.Graphics.DrawString("Test Volts: 12V", verdanaFont3, System.Drawing.Brushes.Black, testVoltsPt);
+                e.Graphics.DrawString("Test Volts: 12V", consoleFont10, System.Drawing.Brushes.Black, testVoltsPt);
             }
 
-            System.Drawing.Point testAmpsPt = new System.Drawing.Point(rect8.Left + 10, rect8.Top + 10 + (verdanaFont3.Height + ssSpacing));
+            System.Drawing.Point testAmpsPt = new System.Drawing.Point(rect8.Left + 10, rect8.Top + 10 + (consoleFont10.Height + ssSpacing));
             // Test current is held in 100 mA steps; the helper turns it into amps for display.
             s = Convert_unit_testamps_100mA_toString();
             s = s + "A";
-            e.Graphics.DrawString("Test Amps: " + s, verdanaFont3, System.Drawing.Brushes.Black, testAmpsPt);
+            e.Graphics.DrawString("Test Amps: " + s, consoleFont10, System.Drawing.Brushes.Black, testAmpsPt);
 
-            System.Drawing.Point runtimePt = new System.Drawing.Point(rect8.Left + 10, rect8.Top + 10 + (verdanaFont3.Height + ssSpacing) * 3);
+            System.Drawing.Point runtimePt = new System.Drawing.Point(rect8.Left + 10, rect8.Top + 10 + (consoleFont10.Height + ssSpacing) * 3);
             string s2;
 
             if (operatorMode == OPERMODE_DISCHARGE)
@@ -576,7 +576,7 @@ namespace BCReport
                     s = "Run time: N/A, Need at least 4 data points";
                 }
 
-                e.Graphics.DrawString(s, verdanaFont3, System.Drawing.Brushes.Black, runtimePt);
+                e.Graphics.DrawString(s, consoleFont10, System.Drawing.Brushes.Black, runtimePt);
             }
             else
             {   // CAPACITY:
@@ -602,12 +602,12 @@ namespace BCReport
                     dd = dd / 10;
                     s = s + "Run time:" + dd.ToString("  0.0") + " Minutes";
                 }
-                e.Graphics.DrawString(s, verdanaFont3, System.Drawing.Brushes.Black, runtimePt);
+                e.Graphics.DrawString(s, consoleFont10, System.Drawing.Brushes.Black, runtimePt);
             }
 
 
 
-            System.Drawing.Point epvTextPt = new System.Drawing.Point(rect8.Left + 10, rect8.Top + 10 + (verdanaFont3.Height + ssSpacing) * 2);
+            System.Drawing.Point epvTextPt = new System.Drawing.Point(rect8.Left + 10, rect8.Top + 10 + (consoleFont10.Height + ssSpacing) * 2);
 
             // A zero EPV is replaced by a default for the test voltage: 20 V at 24 V, 10 V at 12
             // V. This writes the field itself, so the graph below and later pages see the default
@@ -624,11 +624,11 @@ namespace BCReport
                 }
             }
             s2 = unit_EPV.ToString(" 0.00");
-            e.Graphics.DrawString("EPV:       " + s2 + "V", verdanaFont3, System.Drawing.Brushes.Black, epvTextPt);
+            e.Graphics.DrawString("EPV:       " + s2 + "V", consoleFont10, System.Drawing.Brushes.Black, epvTextPt);
 
             if (operatorMode != OPERMODE_DISCHARGE)
             {
-                System.Drawing.Point resultPt = new System.Drawing.Point(rect8.Left + 10, rect8.Top + 10 + (verdanaFont3.Height + ssSpacing) * 4);
+                System.Drawing.Point resultPt = new System.Drawing.Point(rect8.Left + 10, rect8.Top + 10 + (consoleFont10.Height + ssSpacing) * 4);
                 // Both operands are integers here, so the tenths are dropped before the value goes
                 // into the double. For example, 855 gives 85, which is then shown with no
                 // decimals.
@@ -646,15 +646,15 @@ namespace BCReport
                     s = s + "FAILED";
                 }
                 s = s + " C1" + dd.ToString(" 0.") + "%";
-                e.Graphics.DrawString(s, verdanaFont3, System.Drawing.Brushes.Black, resultPt);
+                e.Graphics.DrawString(s, consoleFont10, System.Drawing.Brushes.Black, resultPt);
             }
 
-            int foo;
-            foo = e.MarginBounds.Width - 210;
-            System.Drawing.Point snTitlePt = new System.Drawing.Point(rect8.Left + foo, rect8.Top + 10);
-            e.Graphics.DrawString(modelNumber + " S/N: " + str_unit_SN, verdanaFont3, System.Drawing.Brushes.Black, snTitlePt);
+            int snLeft;
+            snLeft = e.MarginBounds.Width - 210;
+            System.Drawing.Point snTitlePt = new System.Drawing.Point(rect8.Left + snLeft, rect8.Top + 10);
+            e.Graphics.DrawString(modelNumber + " S/N: " + str_unit_SN, consoleFont10, System.Drawing.Brushes.Black, snTitlePt);
 
-            System.Drawing.Point v = new System.Drawing.Point(rect8.Left + 10, rect8.Top + 10 + (verdanaFont3.Height + ssSpacing) * 5);   // for ampHour watthour
+            System.Drawing.Point v = new System.Drawing.Point(rect8.Left + 10, rect8.Top + 10 + (consoleFont10.Height + ssSpacing) * 5);   // for ampHour watthour
 
             //-------------------------------------
 
@@ -680,12 +680,12 @@ namespace BCReport
 
 
             System.Drawing.Point battVoltDisTxtPt = new System.Drawing.Point(rect9.Left + 10, rect9.Top + 10);
-            e.Graphics.DrawString("Battery Voltage Discharge Data:", verdanaFont, System.Drawing.Brushes.Black, battVoltDisTxtPt);
+            e.Graphics.DrawString("Battery Voltage Discharge Data:", consoleFont, System.Drawing.Brushes.Black, battVoltDisTxtPt);
 
             const int bvdgHeight = 300;
 
 
-            int x_left_axis = rect9.Top + bvdgHeight;
+            int graphBaseY = rect9.Top + bvdgHeight;
             int originX = rect9.Left + 55;
             const int bvdgWidth = 575;
             int bvdgDrawHeight = 260;
@@ -747,14 +747,14 @@ namespace BCReport
             double graphMaxY = graphBottomY;
             double graphWidth = (bvdgWidth - 5) / 1.5;
 
-            double verticalDivider = (x_left_axis - graphMaxY) / (numVerticalDivisions - 1);
+            double verticalDivider = (graphBaseY - graphMaxY) / (numVerticalDivisions - 1);
             // Each sample is taken as 15 s, and graphWidth pixels as one hour. So each point moves
             // about 1.58 px to the right ((575−5)/1.5 = 380 px per hour).
             double pixelsPerDataPoint = (15 / 3600.0d) * graphWidth;   //15 seconds 3600 seconds in an hour
             double pixelsPerSecondDivision;
-            Point tickStart = new System.Drawing.Point(originX - 2, x_left_axis - bvdgDrawHeight);
-            Point tickStop = new System.Drawing.Point(originX - 2, x_left_axis);
-            Point tickStop2 = new System.Drawing.Point(originX - 2 + bvdgWidth, x_left_axis);
+            Point tickStart = new System.Drawing.Point(originX - 2, graphBaseY - bvdgDrawHeight);
+            Point tickStop = new System.Drawing.Point(originX - 2, graphBaseY);
+            Point tickStop2 = new System.Drawing.Point(originX - 2 + bvdgWidth, graphBaseY);
             Pen pen_h = new Pen(Color.Black, 2);
             Pen pen_v = new Pen(Color.Black, 2);
             tickStop.Y = tickStop.Y + 1;
@@ -789,14 +789,14 @@ namespace BCReport
             {
                 // Draws each horizontal line with a label. The labels run upward from the
                 // whole-volt EPV in steps of vertDivSizeForBvd.
-                tickPoint.Y = (x_left_axis - (int)(graphMaxY) + rightAxisMarginAfterLast5SecondDivision);
+                tickPoint.Y = (graphBaseY - (int)(graphMaxY) + rightAxisMarginAfterLast5SecondDivision);
                 tickPoint2.Y = tickPoint.Y;
                 tickPoint3.Y = tickPoint.Y - 6;
                 tickPoint4.Y = tickPoint.Y;
                 tickPoint5.Y = tickPoint.Y;
                 e.Graphics.DrawLine(pen_fine, tickPoint, tickPoint2);
                 e.Graphics.DrawLine(pen_fine_gray, tickPoint4, tickPoint5);  //  draw across graph
-                e.Graphics.DrawString(string.Format("{0:00.00}", vertDivSizeForBvd * i + mulTopLine), verdanaFont3, System.Drawing.Brushes.Black, tickPoint3);
+                e.Graphics.DrawString(string.Format("{0:00.00}", vertDivSizeForBvd * i + mulTopLine), consoleFont10, System.Drawing.Brushes.Black, tickPoint3);
 
 
                 // tickVolts starts at the truncated EPV, so this matches only on the first pass.
@@ -829,14 +829,14 @@ namespace BCReport
             pixelsPerSecondDivision = 0.0d;
             tickPoint.X = originX;
             tickPoint2.X = originX;
-            tickPoint3.Y = x_left_axis + 10;
+            tickPoint3.Y = graphBaseY + 10;
             tickPoint3.X = originX;
-            tickPoint4.Y = x_left_axis - 1;
-            tickPoint5.Y = x_left_axis - bvdgDrawHeight;
+            tickPoint4.Y = graphBaseY - 1;
+            tickPoint5.Y = graphBaseY - bvdgDrawHeight;
 
 
             if (operatorMode == OPERMODE_DISCHARGE)
-                e.Graphics.DrawString("Hours:", verdanaFont3, System.Drawing.Brushes.Black, tickPoint3);
+                e.Graphics.DrawString("Hours:", consoleFont10, System.Drawing.Brushes.Black, tickPoint3);
 
             double ddd = 5;
 
@@ -849,9 +849,9 @@ namespace BCReport
             while (ddd <= (100 + 50))  //  150 percent in 5% increments
             {
                 pixelsPerSecondDivision = pixelsPerSecondDivision + verticalDivider;
-                tickPoint.Y = x_left_axis;
+                tickPoint.Y = graphBaseY;
                 tickPoint.X = originX + (int)(pixelsPerSecondDivision) - 2;
-                tickPoint2.Y = x_left_axis + rightAxisMarginAfterLast5SecondDivision;
+                tickPoint2.Y = graphBaseY + rightAxisMarginAfterLast5SecondDivision;
                 tickPoint2.X = originX + (int)(pixelsPerSecondDivision) - 2;
                 tickPoint3.X = tickPoint2.X - 15;
                 tickPoint4.X = tickPoint.X;
@@ -883,7 +883,7 @@ namespace BCReport
                                     tickPoint6.X = tickPoint6.X - 11;
                                 }
                             }
-                            e.Graphics.DrawString(string.Format("{0:0}", ddd) + "%", verdanaFont4, System.Drawing.Brushes.Black, tickPoint6);
+                            e.Graphics.DrawString(string.Format("{0:0}", ddd) + "%", consoleFont8, System.Drawing.Brushes.Black, tickPoint6);
                         }
                         else
                         {
@@ -896,7 +896,7 @@ namespace BCReport
                                 s = s.Replace("h", "");
                             }
 
-                            e.Graphics.DrawString(s, verdanaFont3, System.Drawing.Brushes.Black, tickPoint3);
+                            e.Graphics.DrawString(s, consoleFont10, System.Drawing.Brushes.Black, tickPoint3);
                         }
                     }
                 }
@@ -999,7 +999,7 @@ namespace BCReport
             string ampHR_Csv = string.Empty;
 
             ampHR_Csv = "Amp Hours:" + totalAmpHours.ToString(" 0.0") + "  Watt Hours:" + totalWattHours.ToString(" 0");
-            e.Graphics.DrawString(ampHR_Csv, verdanaFont3, System.Drawing.Brushes.Black, v);   // position calculated above "v = new System.Drawing.Point(rect8.Left + 10, rect8.Top + 10 + (verdanaFont3.Height+ssSpacing)*5);"
+            e.Graphics.DrawString(ampHR_Csv, consoleFont10, System.Drawing.Brushes.Black, v);   // position calculated above "v = new System.Drawing.Point(rect8.Left + 10, rect8.Top + 10 + (consoleFont10.Height+ssSpacing)*5);"
 
 
             //-------------------------------------
@@ -1026,7 +1026,7 @@ namespace BCReport
 
 
             System.Drawing.Point reportCommentsPt = new System.Drawing.Point(rect10.Left + 10, rect10.Top + 10);
-            e.Graphics.DrawString("Comments:", verdanaFont, System.Drawing.Brushes.Black, reportCommentsPt);
+            e.Graphics.DrawString("Comments:", consoleFont, System.Drawing.Brushes.Black, reportCommentsPt);
 
 
 

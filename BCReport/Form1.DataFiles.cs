@@ -58,7 +58,7 @@ namespace BCReport
 		/// bytes. Returns false only when a legacy record fails its check. A pipe-delimited record
 		/// that fails is still accepted, with CHKERR appended to debugStr1.
 		/// </summary>
-		private bool XXParseDataRecord(string xmodelNumber, string xs1, ref string xupdate, int xwho)
+		private bool ParseDataRecord(string xmodelNumber, string xs1, ref string xupdate, int xwho)
 		{
 			// The CRC starts at 0xFF/0xFF. Each field is folded in the order it is read, so
 			// reordering the field reads changes the computed check code.
@@ -418,7 +418,7 @@ namespace BCReport
 					modelNumber = sCyviLiaBC8000ModelName;
 				}
 				misc.ExtractNextArg(ref xfull, ref sbatterySN, "|");
-				XXParseDataRecord(modelNumber, xfull, ref checkText, 2531);
+				ParseDataRecord(modelNumber, xfull, ref checkText, 2531);
 				// Skips two fields to reach the data point count, which is the third field after
 				// the data record in type-B files.
 				misc.ExtractNextArg(ref xfull, ref field, "|");
@@ -436,7 +436,7 @@ namespace BCReport
 				modelNumber = sCyviLiaBC6000ModelName;
 				misc.ExtractNextArg(ref xfull, ref sbatterySN, "|");
 				misc.ExtractNextArg(ref xfull, ref field, "|");
-				XXParseDataRecord(modelNumber, field, ref checkText, 2545);
+				ParseDataRecord(modelNumber, field, ref checkText, 2545);
 				misc.ExtractNextArg(ref xfull, ref field, "|");
 				dataPointCount = Convert.ToInt32(field);
 			}
@@ -793,7 +793,7 @@ namespace BCReport
 					modelNumber = sCyviLiaBC8000ModelName;
 				}
 				misc.ExtractNextArg(ref xfull, ref sbatterySN, "|");
-				XXParseDataRecord(modelNumber, xfull, ref work, 2895);
+				ParseDataRecord(modelNumber, xfull, ref work, 2895);
 				misc.ExtractNextArg(ref xfull, ref field, "|");
 				misc.ExtractNextArg(ref xfull, ref field, "|");
 				misc.ExtractNextArg(ref xfull, ref field, "|");
@@ -809,7 +809,7 @@ namespace BCReport
 				modelNumber = sCyviLiaBC6000ModelName;
 				misc.ExtractNextArg(ref xfull, ref sbatterySN, "|");
 				misc.ExtractNextArg(ref xfull, ref field, "|");
-				XXParseDataRecord(modelNumber, field, ref work, 2909);
+				ParseDataRecord(modelNumber, field, ref work, 2909);
 				misc.ExtractNextArg(ref xfull, ref field, "|");
 				dataPointCount = Convert.ToInt32(field);
 			}

@@ -463,7 +463,7 @@ namespace BCReport
         {
             // Clearing this flag lets the next load parse its data record again instead of reusing
             // an earlier result.
-            bool_XXParseDataRecord_AlreadyDone = false;
+            parseDataRecordAlreadyDone = false;
 
             if (radFromDisc.Checked)
             {
@@ -534,19 +534,19 @@ namespace BCReport
 
         private string Convert_unit_testamps_100mA_toString()
         {
-            double zzztmp;
+            double amps;
             string s = string.Empty;
 
             // The unit reports current in 100 mA steps: 125 means 12.5 A, shown as " 12.5" at 0.1
             // resolution and " 13" at 1 A resolution. Any other resolution shows the raw count.
-            zzztmp = unit_testamps_100mA;
-            zzztmp = zzztmp / 10.0;
+            amps = unit_testamps_100mA;
+            amps = amps / 10.0;
 
             s = unit_testamps_100mA.ToString();
 
-            if (ampsResolution == 0.1) s = zzztmp.ToString(" 0.0");
+            if (ampsResolution == 0.1) s = amps.ToString(" 0.0");
 
-            if (ampsResolution == 1) s = zzztmp.ToString(" 0");
+            if (ampsResolution == 1) s = amps.ToString(" 0");
 
             return s;
         }

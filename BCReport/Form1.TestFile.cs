@@ -12,7 +12,7 @@ namespace BCReport
     {
         private void btnCreateTesttdf_Click(object sender, EventArgs e)
         {
-            string fpath="";
+            string headerLine="";
 
             sunit_voltDataRecCount = "";
             sunit_data_record = "";
@@ -26,7 +26,7 @@ namespace BCReport
             int iTotal_count;
 
             //destination for TEST data files
-            string fpath0 = altRootFolderForData + "BC-test\\";         //created on local computer TEST
+            string testFileFolder = altRootFolderForData + "BC-test\\";         //created on local computer TEST
 
             //create file name based on battSN - date
             string fname = sbatterySN + "_" + stestDate + "_TEST.tdf";
@@ -171,29 +171,28 @@ namespace BCReport
             unitRecordIndex = 85;    //0x55
 
 
-            // Despite its name, fpath holds the header text line rather than a path. It is a fixed
-            // prefix followed by the bytes as two-digit hex.
-            fpath = "123456" + "|";
-            fpath += misc.ByteTo2HexDigit(unitDataRecord[0]);
-            fpath += "," + misc.ByteTo2HexDigit(unitDataRecord[1]) + "," + misc.ByteTo2HexDigit(unitDataRecord[2]);  //little big endian 
-            fpath = fpath + "," + misc.ByteTo2HexDigit(unitDataRecord[3]);
-            fpath = fpath + "," + misc.ByteTo2HexDigit(unitDataRecord[4]);
-            fpath = fpath + "," + misc.ByteTo2HexDigit(unitDataRecord[5]);
-            fpath = fpath + "," + misc.ByteTo2HexDigit(unitDataRecord[6]);
-            fpath = fpath + "," + misc.ByteTo2HexDigit(unitDataRecord[7]);
-            fpath = fpath + "," + misc.ByteTo2HexDigit(unitDataRecord[8]);
-            fpath = fpath + "," + misc.ByteTo2HexDigit(unitDataRecord[9]);
-            fpath = fpath + "," + misc.ByteTo2HexDigit(unitDataRecord[10]);
-            fpath = fpath + "," + misc.ByteTo2HexDigit(unitDataRecord[11]);
-            fpath = fpath + "," + misc.ByteTo2HexDigit(unitDataRecord[12]);
-            fpath = fpath + "," + misc.ByteTo2HexDigit(unitDataRecord[13]);
-            fpath = fpath + "," + misc.ByteTo2HexDigit(unitDataRecord[14]);
-            fpath = fpath + "," + misc.ByteTo2HexDigit(unitDataRecord[DDRREC_FLAGS_TIMELIMITEXCEEDED]);
-            fpath = fpath + "," + misc.ByteTo2HexDigit(unitDataRecord[16]);
-            fpath = fpath + "," + misc.ByteTo2HexDigit(unitDataRecord[17]);
-            fpath = fpath + "," + misc.ByteTo2HexDigit(unitDataRecord[18]);
+            // The header line is a fixed prefix followed by the bytes as two-digit hex.
+            headerLine = "123456" + "|";
+            headerLine += misc.ByteTo2HexDigit(unitDataRecord[0]);
+            headerLine += "," + misc.ByteTo2HexDigit(unitDataRecord[1]) + "," + misc.ByteTo2HexDigit(unitDataRecord[2]);  //little big endian 
+            headerLine = headerLine + "," + misc.ByteTo2HexDigit(unitDataRecord[3]);
+            headerLine = headerLine + "," + misc.ByteTo2HexDigit(unitDataRecord[4]);
+            headerLine = headerLine + "," + misc.ByteTo2HexDigit(unitDataRecord[5]);
+            headerLine = headerLine + "," + misc.ByteTo2HexDigit(unitDataRecord[6]);
+            headerLine = headerLine + "," + misc.ByteTo2HexDigit(unitDataRecord[7]);
+            headerLine = headerLine + "," + misc.ByteTo2HexDigit(unitDataRecord[8]);
+            headerLine = headerLine + "," + misc.ByteTo2HexDigit(unitDataRecord[9]);
+            headerLine = headerLine + "," + misc.ByteTo2HexDigit(unitDataRecord[10]);
+            headerLine = headerLine + "," + misc.ByteTo2HexDigit(unitDataRecord[11]);
+            headerLine = headerLine + "," + misc.ByteTo2HexDigit(unitDataRecord[12]);
+            headerLine = headerLine + "," + misc.ByteTo2HexDigit(unitDataRecord[13]);
+            headerLine = headerLine + "," + misc.ByteTo2HexDigit(unitDataRecord[14]);
+            headerLine = headerLine + "," + misc.ByteTo2HexDigit(unitDataRecord[DDRREC_FLAGS_TIMELIMITEXCEEDED]);
+            headerLine = headerLine + "," + misc.ByteTo2HexDigit(unitDataRecord[16]);
+            headerLine = headerLine + "," + misc.ByteTo2HexDigit(unitDataRecord[17]);
+            headerLine = headerLine + "," + misc.ByteTo2HexDigit(unitDataRecord[18]);
             // This last field is written in decimal ("85"), not hex.
-            fpath = fpath + "," + unitRecordIndex.ToString();   //0x55
+            headerLine = headerLine + "," + unitRecordIndex.ToString();   //0x55
 
 
 
@@ -251,13 +250,13 @@ namespace BCReport
             /////////////making data file in memory///
 
             if (radBC6000test.Checked)
-                sgiantDataRecord = sCyviLiaBC6000FileTypeB + "|" + sbatterySN + "\r\n" + "\a" + fpath + "\r\n" + "\a" + sunit_voltDataRecCount + "\r\n" + "\a" + sunit_data_record;
+                sgiantDataRecord = sCyviLiaBC6000FileTypeB + "|" + sbatterySN + "\r\n" + "\a" + headerLine + "\r\n" + "\a" + sunit_voltDataRecCount + "\r\n" + "\a" + sunit_data_record;
             // These are separate ifs rather than else-ifs. If none of the three is checked, the
             // record starts empty and only the trailer lines follow.
             if (radBC7000test.Checked)
-                sgiantDataRecord = sCyviLiaBC7000FileTypeB + "|" + sbatterySN + "\r\n" + "\a" + fpath + "\r\n" + "\a" + sunit_voltDataRecCount + "\r\n" + "\a" + sunit_data_record;
+                sgiantDataRecord = sCyviLiaBC7000FileTypeB + "|" + sbatterySN + "\r\n" + "\a" + headerLine + "\r\n" + "\a" + sunit_voltDataRecCount + "\r\n" + "\a" + sunit_data_record;
             if (radBC8000test.Checked)
-                sgiantDataRecord = sCyviLiaBC8000FileTypeB + "|" + sbatterySN + "\r\n" + "\a" + fpath + "\r\n" + "\a" + sunit_voltDataRecCount + "\r\n" + "\a" + sunit_data_record;
+                sgiantDataRecord = sCyviLiaBC8000FileTypeB + "|" + sbatterySN + "\r\n" + "\a" + headerLine + "\r\n" + "\a" + sunit_voltDataRecCount + "\r\n" + "\a" + sunit_data_record;
             
 
 
@@ -303,12 +302,12 @@ namespace BCReport
             ///////////////////making of data file
 
 
-             if (!Directory.Exists(fpath0))
-               Directory.CreateDirectory(fpath0);
+             if (!Directory.Exists(testFileFolder))
+               Directory.CreateDirectory(testFileFolder);
 
             // The date is fixed, so the same serial number always maps to the same file name, and
             // this overwrites that file.
-            StreamWriter s1a = new StreamWriter(fpath0 + fname, false);       // /Append/Overwrite
+            StreamWriter s1a = new StreamWriter(testFileFolder + fname, false);       // /Append/Overwrite
 
             s1a.Write(sgiantDataRecord);
             s1a.Close();

@@ -253,7 +253,7 @@ namespace BCReport
         string firmwareVersion_string = string.Empty;
         bool connectedToUnit = false;
         bool closeFormForUSButility = false;
-        bool bool_XXParseDataRecord_AlreadyDone = false;
+        bool parseDataRecordAlreadyDone = false;
 
         #region DllImports and helper functions 
         [DllImport("Kernel32.dll", CharSet = CharSet.Unicode, SetLastError = true)]

@@ -91,7 +91,7 @@ public class BCReportRuleTests
             string hex = string.Join(",", fields.Select(b => b.ToString("X2")));
             string check = high.ToString("X2") + "," + (low ^ damage).ToString("X2");
             string record = layout == "legacy" ? "SN1," + hex + "," + check : "SN1|00," + check + "," + hex + ",00,00,04,1A";
-            Assert.Equal(accepted, (bool)Call(run, "XXParseDataRecord", "BC-7000", record, "", 1));
+            Assert.Equal(accepted, (bool)Call(run, "ParseDataRecord", "BC-7000", record, "", 1));
             Assert.EndsWith(mark, Ui.Private<string>(run.Form, "debugStr1").TrimEnd());
         }
     }
