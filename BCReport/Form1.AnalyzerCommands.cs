@@ -1173,7 +1173,7 @@ namespace BCReport
 
                             // If modelNumber matches none of these strings, sgiantDataRecord keeps
                             // its previous contents and the lines below are appended to that.
-                            if (modelNumber == "BC-6000")
+                            if (modelNumber == sCyviLiaBC6000ModelName)
                             {
                                 if (str_rectype == "00")
                                 {
@@ -1189,14 +1189,14 @@ namespace BCReport
                                 }
                             }
 
-                            if (modelNumber == "BC-7000")
+                            if (modelNumber == sCyviLiaBC7000ModelName)
                             {
                                 sgiantDataRecord = sCyviLiaBC7000FileTypeB + "|" + sbatterySN + "\r\n\a" +
                                                     sunit_data_record + "\r\n\a" +
                                                     sunit_voltDataRecCount + "\r\n\a";
                             }
 
-                            if (modelNumber == "BC-8000")
+                            if (modelNumber == sCyviLiaBC8000ModelName)
                             {
                                 sgiantDataRecord = sCyviLiaBC8000FileTypeB + "|" + sbatterySN + "\r\n\a" +
                                                    sunit_data_record + "\r\n\a" +

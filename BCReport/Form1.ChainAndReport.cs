@@ -346,9 +346,9 @@ namespace BCReport
             double dd, dataPointMaxVal, dataPointMinVal;
             double f = 0.0d;
             double maxVoltsValue;
-            // The number of horizontal graph lines comes from the DDRREC_FLAGS_TIMELIMITEXCEEDED
-            // constant. iNumVerticlDivisions is the count of gaps between those lines.
-            int numVerticalDivisions = DDRREC_FLAGS_TIMELIMITEXCEEDED;
+            // The graph has 15 horizontal lines. iNumVerticlDivisions is the count of gaps between
+            // those lines.
+            int numVerticalDivisions = 15;
             int iNumVerticlDivisions = numVerticalDivisions - 1;
 
             //Headeer Section-------------------------------------------------------

@@ -546,22 +546,22 @@ namespace BCReport
 			{
 				switch (ddrFlagByte[recIndex] & 0xF)
 				{
-				case 0:
+				case DDRREC_FLAGS_BEFORESTART:
 					stage = "START";
 					break;
-				case 1:
+				case DDRREC_FLAGS_DDR1:
 					stage = "DDR1";
 					break;
-				case 2:
+				case DDRREC_FLAGS_DDR1_END:
 					stage = "DDR1 END";
 					break;
-				case 3:
+				case DDRREC_FLAGS_DDR2:
 					stage = "DDR2";
 					break;
-				case 4:
+				case DDRREC_FLAGS_DONE:
 					stage = "DONE";
 					break;
-				case 15:
+				case DDRREC_FLAGS_TIMELIMITEXCEEDED:
 					stage = "TIME LIMIT EXCEEDED";
 					break;
 				default:

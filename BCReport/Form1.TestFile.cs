@@ -131,8 +131,8 @@ namespace BCReport
             crcc.crc16byte(ref crc0, ref crc1, unitDataRecord[12]);
 
             w16 = (ushort)(test_csec * 10);
-            unitDataRecord[14] = (byte)(w16 >> 8); unitDataRecord[DDRREC_FLAGS_TIMELIMITEXCEEDED] = (byte)(w16 & 0xff);
-            crcc.crc16byte(ref crc0, ref crc1, unitDataRecord[DDRREC_FLAGS_TIMELIMITEXCEEDED]);
+            unitDataRecord[14] = (byte)(w16 >> 8); unitDataRecord[15] = (byte)(w16 & 0xff);
+            crcc.crc16byte(ref crc0, ref crc1, unitDataRecord[15]);
             crcc.crc16byte(ref crc0, ref crc1, unitDataRecord[14]);
 
 
@@ -187,7 +187,7 @@ namespace BCReport
             headerLine = headerLine + "," + misc.ByteTo2HexDigit(unitDataRecord[12]);
             headerLine = headerLine + "," + misc.ByteTo2HexDigit(unitDataRecord[13]);
             headerLine = headerLine + "," + misc.ByteTo2HexDigit(unitDataRecord[14]);
-            headerLine = headerLine + "," + misc.ByteTo2HexDigit(unitDataRecord[DDRREC_FLAGS_TIMELIMITEXCEEDED]);
+            headerLine = headerLine + "," + misc.ByteTo2HexDigit(unitDataRecord[15]);
             headerLine = headerLine + "," + misc.ByteTo2HexDigit(unitDataRecord[16]);
             headerLine = headerLine + "," + misc.ByteTo2HexDigit(unitDataRecord[17]);
             headerLine = headerLine + "," + misc.ByteTo2HexDigit(unitDataRecord[18]);

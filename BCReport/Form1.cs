@@ -136,10 +136,10 @@ namespace BCReport
         string sgextDDRParams = string.Empty;
         string ddr_raw_time = string.Empty;
         const int DDR_MAX_RECORDS_SAFETY = 1780;
-        int[] ddrFlagByte = new int[1680 + 100];
-        int[] ddrTimeStamp = new int[1680 + 100];
-        double[] ddrVolts = new double[1680 + 100];
-        double[] ddrAmps = new double[1680 + 100];
+        int[] ddrFlagByte = new int[DDR_MAX_RECORDS_SAFETY];
+        int[] ddrTimeStamp = new int[DDR_MAX_RECORDS_SAFETY];
+        double[] ddrVolts = new double[DDR_MAX_RECORDS_SAFETY];
+        double[] ddrAmps = new double[DDR_MAX_RECORDS_SAFETY];
         string ddr_start_time = string.Empty;
         string ddr_end_time = string.Empty;
         string ddrcsvFileName = string.Empty;
