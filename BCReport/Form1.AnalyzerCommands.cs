@@ -1442,7 +1442,7 @@ namespace BCReport
                         {
                             // Wait for data
                             WaitFor_serialLengthNotChangingTrig(100, true);
-                            UpdatelistBox2("Rx Length" + Convert.ToInt32(serialRxstring.Length));
+                            UpdatelistBox2("Rx Length" + serialRxstring.Length);
                             ddr_raw_data = serialRxstring;
                             // The received data is moved into ddr_raw_data and the shared buffer
                             // is cleared before parsing starts.

@@ -171,11 +171,9 @@ namespace BCReport
 					crcc.crc16byte(ref crcLow, ref crcHigh, loByte);
 					crcc.crc16byte(ref crcLow, ref crcHigh, hiByte);
 					hiByte = (hiByte << 8 | loByte);
-					// Converts EPV counts to volts. For example, 0x0190 = 400 counts gives 20.00 V
-					// at 0.01 V/count, or 20.00 V from 400 counts at 0.05 V/count would need
-					// 0x0190 = 400... on BC6000 400 counts is 20.00 V as well only if counts are
-					// 400; at 0.05 it is 400 × 0.05 = 20.00 V.
-					unit_EPV = (double)hiByte * picADvoltsPerCount;
+					// Converts EPV counts to volts. For example, 0x07D0 = 2000 counts gives 20.00 V
+					// at 0.01 V/count, and 0x0190 = 400 counts gives 20.00 V at 0.05 V/count.
+					unit_EPV = hiByte * picADvoltsPerCount;
 					// Each logged reading is taken as 15 seconds apart. The CSV time column steps
 					// by this value.
 					unit_datalog_tick = 15.0;
@@ -428,7 +426,7 @@ namespace BCReport
 			}
 			else
 			{
-				if (!(fileType == sCyviLiaBC6000FileTypeA))
+				if (fileType != sCyviLiaBC6000FileTypeA)
 				{
 					MessageBox.Show("The file is not compatible.");
 					return;
@@ -531,7 +529,7 @@ namespace BCReport
 		{
 			string csvText = string.Empty;
 			string line = string.Empty;
-			uint recIndex = 0u;
+			int recIndex = 0;
 			string stage = string.Empty;
 			string timeText = string.Empty;
 			string voltsText = string.Empty;
@@ -620,7 +618,7 @@ namespace BCReport
 			string rawText = string.Empty;
 			int tagStart = 0;
 			StreamReader streamReader = new StreamReader(xfilename);
-			fileText = ((rawText = streamReader.ReadToEnd()));
+			fileText = rawText = streamReader.ReadToEnd();
 			// Everything from the dated marker to the end of the file is a tag section of
 			// "name,value" pairs. It is separated from the data before the data is parsed.
 			if (MyStringExtensionsToTry.Contains(rawText, "==========20200405"))
@@ -697,9 +695,7 @@ namespace BCReport
 			{
 				fileText = rawText.Remove(tagStart);
 			}
-			string emptyText = (usb_bcr001_string = string.Empty);
-			usb_e001_string = emptyText;
-			usbDataVersionGeneration = emptyText;
+			usbDataVersionGeneration = usb_e001_string = usb_bcr001_string = string.Empty;
 			xfull = fileText;
 			xfull = xfull.Replace("\r\n", string.Empty);
 			while (xfull != string.Empty)
@@ -801,7 +797,7 @@ namespace BCReport
 			}
 			else
 			{
-				if (!(fileType == sCyviLiaBC6000FileTypeA))
+				if (fileType != sCyviLiaBC6000FileTypeA)
 				{
 					MessageBox.Show("The file is not compatible.");
 					return;
