@@ -556,9 +556,9 @@ namespace BCReport
                     }
                     Height = wTemp;
                     wTemp = int.Parse(lastWidthUsed);
-                    if (wTemp < 435)
+                    if (wTemp < defaultForm1Width)
                     {
-                        wTemp = 435;
+                        wTemp = defaultForm1Width;
                     }
                     Width = wTemp;
                 } else if (MyStringExtensionsToTry.Contains(str2, "altRootFolderForData"))
